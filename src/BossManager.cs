@@ -200,9 +200,9 @@ public class BossManager : GameBase
 				UserData.Instance.coin = 9000000000000000000L;
 			}
             
-            // Stage advances only while below the row count of the Boss table, so the last boss
-            // can be replayed.
-            if (UserData.Instance.boss_stage < CSVData.GetListCount(CSVData.KEY.Boss))
+            // Stage advances through the last row of the Boss table, so beating the last boss
+            // moves past it to the ending.
+            if (UserData.Instance.boss_stage <= CSVData.GetListCount(CSVData.KEY.Boss))
             {
                 UserData.Instance.boss_stage++;
             }

@@ -1,6 +1,5 @@
 using UnityEngine;
 using System.Collections.Generic;
-using UnityEngine.UI;
 
 /// <summary>
 /// Static holder for the balance tables read from bundled CSV files; every lookup reads the static

@@ -26,8 +26,7 @@ public class EffectManager : MonoBehaviour{
 	}
 
 	void preLoad() {
-		// Clears the static flag, so SoundPlay objects enabled from here on stay silent until
-		// something sets it again.
+		// Clears the static flag, so SoundPlay objects enabled during the preload stay silent.
 		SoundPlay.isPlay = false;
         //게임 부하를 줄이기 위해 게임에 시작되기 전에 모든 이팩트들을 한번씩 재생하여 로드한다.
 		
@@ -36,6 +35,7 @@ public class EffectManager : MonoBehaviour{
         {
             Play(val, new Vector3(0, 0, 0), null, RenderQueueModifier.renderType.front, true);
         }
+		SoundPlay.isPlay = true;
 	}
 
 	GameObject Load(NAME name) {

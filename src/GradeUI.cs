@@ -18,12 +18,12 @@ public class GradeUI : MonoBehaviour
 		icon_grade.spriteName = string.Format("ico_grade_{0}",grade);
 		lb_combo.text = Defines.ReplacePrice((int)UserData.Instance.bestcombo);
 
-		// Grades below 6, 6 to 9, and 10 or more each get their own colour.
+		// Bronze (below 6), Silver (6 to 10) and Gold (11 or more) each get their own colour.
 		if(grade<6)
 		{
 			Defines.ColorLabel(lb_combo,"FFA300");
 		}
-		else if(grade<10)
+		else if(grade<11)
 		{
 			Defines.ColorLabel(lb_combo,"C8C8C8");
 		}

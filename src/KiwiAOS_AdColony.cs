@@ -76,10 +76,10 @@ public class KiwiAOS_AdColony : MonoBehaviour
     private void OnVideoFinished(bool isFinish)
     {
         // The callback is cleared after one use, so each request gets exactly one reward call;
-        // true is passed even when isFinish is false.
+        // only a finished video counts.
         if (KiwiCommon.Instance.FinishVideo != null)
         {
-            KiwiCommon.Instance.FinishVideo(true);
+            KiwiCommon.Instance.FinishVideo(isFinish);
             KiwiCommon.Instance.FinishVideo = null;
         }
     }

@@ -252,7 +252,7 @@ public class KiwiAOS_GooglePlay : MonoBehaviour {
         GooglePlaySavedGamesManager.ActionGameSaveLoaded -= ResultCheckSaveGame;
         if (result.IsSucceeded)
         {
-            NoticePopup popup = Defines.Popup(NoticePopup.TYPE.YesOrNo, Defines.CSVFormat(Defines.CSV.Base_CloudSave_AutoLoadConfirm));
+            NoticeInfo popup = Defines.Popup(NoticePopup.TYPE.YesOrNo, Defines.CSVFormat(Defines.CSV.Base_CloudSave_AutoLoadConfirm));
             popup.YesFunction = LoadGame;
         }
     }

@@ -1,9 +1,7 @@
 using UnityEngine;
 using System.Collections;
 using System;
-using UnionAssets.FLE;
 using CodeStage.AntiCheat.Detectors;
-using UnityEngine.Events;
 using CodeStage.AntiCheat.ObscuredTypes;
 using UnityEngine.Advertisements;
 

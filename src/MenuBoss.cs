@@ -79,7 +79,7 @@ public class MenuBoss : MonoBehaviour {
             UpdateBoss((int)UserData.Instance.boss_stage_old);
             // Opens the locked blank popup, which holds back-key closes until ShowUI sends its
             // CLOSE event.
-            EventManager.Broadcast(LobbyManager.POPUP_LIST.BLANK);
+            EventManager.Broadcast<LobbyManager.POPUP_LIST>(LobbyManager.EVENT.POPUP_OPEN, LobbyManager.POPUP_LIST.BLANK);
             bossUI.SetActive(false);
             SetVisibleButton(false);
             anim_new_boss.Play();

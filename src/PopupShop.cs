@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using UG.Local;
 using UnityEngine;
 
 /// <summary>

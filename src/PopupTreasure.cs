@@ -1,6 +1,5 @@
 using UnityEngine;
 using UnityEngine.Advertisements;
-using UnityEngine.UI;
 using System.Collections.Generic;
 
 /// <summary>

@@ -36,7 +36,7 @@ public class SaveData
     public string lastSave = string.Empty;
     public bool isNotification = true;
     public bool isEffect = true;
-    public bool isPurchase = true;
+    public bool isPurchase;
     public bool isReview;
     public bool isVibration;
     public bool isNoBanner;

@@ -52,7 +52,7 @@ public class WeaponInfo : MonoBehaviour
             if ((long)UserData.Instance.bestscore >= 1000 && UserData.Instance.isReview == false)
             {
                 UserData.Instance.isReview = true;
-                NoticePopup popup = Defines.Popup(NoticePopup.TYPE.YesOrNo, Defines.CSVFormat(Defines.CSV.Game_ReviewPopup));
+                NoticeInfo popup = Defines.Popup(NoticePopup.TYPE.YesOrNo, Defines.CSVFormat(Defines.CSV.Game_ReviewPopup));
                 popup.YesFunction = GoReview;
             }
         }

@@ -1,0 +1,6 @@
+/// <summary>
+/// Counting label for scores; same behaviour as NumberLongUI.
+/// </summary>
+public class NumberUI : NumberLongUI
+{
+}

@@ -1,0 +1,20 @@
+// Stand-in for Unity's engine (UnityEngine.SceneManagement): scene loading through the builders the host registers.
+namespace UnityEngine {
+	public class AsyncOperation : YieldInstruction {
+		internal string scene;
+		public bool isDone { get; internal set; }
+		public float progress { get; internal set; }
+		public bool allowSceneActivation = true;
+		public int priority;
+	}
+}
+
+namespace UnityEngine.SceneManagement {
+	public static class SceneManager {
+		public static AsyncOperation LoadSceneAsync(string sceneName) {
+			var op = new AsyncOperation { scene = sceneName, progress = 0.9f };
+			Engine.loads.Add(op);
+			return op;
+		}
+	}
+}
