@@ -40,7 +40,7 @@ namespace WK.Example
 			foreach (GameObject go in Objects())
 			{
 				string path = PathOf(go);
-				if (go.activeInHierarchy && (go.name == name || path.EndsWith(suffix)))
+				if (go.activeInHierarchy && (path == name || path.EndsWith(suffix)))
 					return go;
 			}
 			return null;
