@@ -45,6 +45,7 @@ namespace WK.Tests
 				folder = g.folder;
 				g.Tap("menuLobby/btn_upgrade");
 				Assert.Equal("Upgrade the weapon to increase its attack power.", g.Text("popupUpgradeEquipment/lb_discription"));
+				g.Tap("popupUpgradeEquipment/btn_close");
 				g.Tap("menuLobby/btn_option");
 				g.Tap("popupOption/btn_language");
 				Assert.True(g.Shown("popupLangauge"));
@@ -53,7 +54,7 @@ namespace WK.Tests
 				g.Tap("popupOption/btn_reset");
 				Assert.Equal("모든 게임 데이터를 초기화할까요? 되돌릴 수 없습니다.", g.Text("noticePopup/lb_text"));
 				g.Tap("noticePopup/buttonNo");
-				g.Key(KeyCode.Escape);
+				g.Tap("popupOption/btn_close");
 				g.Tap("menuLobby/btn_upgrade");
 				Assert.Equal("무기를 강화하면 공격력이 증가합니다.", g.Text("popupUpgradeEquipment/lb_discription"));
 				g.Quit();

@@ -1,4 +1,4 @@
-// Stand-in for AdColony: configuration is kept, but no video is ever available.
+// Stand-in for AdColony: configuration is kept; no video is available unless a test sets videoAvailable, and a shown video ends when OnVideoFinished is called, as the library would.
 using System;
 using UnityEngine;
 
@@ -20,7 +20,13 @@ public static class AdColony
 		Debug.Log("[AdColony] configured " + appId + " v" + appVersion + " zones " + string.Join(",", zoneIds));
 	}
 
-	public static bool IsVideoAvailable(string zoneId) { return false; }
+	public static bool videoAvailable;
 
-	public static bool ShowVideoAd(string zoneId) { return false; }
+	public static bool IsVideoAvailable(string zoneId) { return videoAvailable; }
+
+	public static bool ShowVideoAd(string zoneId)
+	{
+		if (videoAvailable) Debug.Log("[AdColony] show " + zoneId);
+		return videoAvailable;
+	}
 }
