@@ -149,14 +149,15 @@ namespace WK.Example
 
 		static void Lobby(GameObject root)
 		{
-			Add<LobbyManager>(root, "LobbyManager");
+			LobbyManager lobby = Add<LobbyManager>(root, "LobbyManager");
 			Add<LobbyTopUI>(root, "LobbyTopUI");
 			Add<WeaponInfo>(root, "WeaponInfo");
 			Add<GradeUI>(root, "GradeUI");
 			Add<Buff>(root, "Buff");
 			Add<Buff2>(root, "Buff2");
 			Add<PowerBeyond>(root, "PowerBeyond");
-			Add<UpgradeSpeed>(root, "UpgradeSpeed");
+			// The 10x switch sits in the upgrade popup, which reads is10x each time it opens.
+			Add<UpgradeSpeed>(lobby.popupUpgradeEquipment.gameObject, "UpgradeSpeed");
 		}
 
 		// The parts that a round and a boss battle share.

@@ -66,6 +66,21 @@ namespace WK.Tests
 
 		public string Text(string name) { return host.Find(name).GetComponent<UILabel>().text; }
 
+		// The round's queue on one side ("list1" left, "list2" right), front first.
+		public System.Collections.Generic.List<GameItem> Items(string side)
+		{
+			FieldInfo f = typeof(GameItemManagerBase).GetField(side, BindingFlags.NonPublic | BindingFlags.Instance);
+			return (System.Collections.Generic.List<GameItem>)f.GetValue(Find<GameItemManagerBase>());
+		}
+
+		// Places the item at the left front (a sleep at the right) and taps the left button.
+		public void Pick(ItemSeed.TYPE type)
+		{
+			Items("list1")[0].SetType(type);
+			Items("list2")[0].SetType(ItemSeed.TYPE.SLEEP);
+			Tap("btn_left");
+		}
+
 		// Quits as the player closing the game would, then stops this game.
 		public void Quit()
 		{
