@@ -61,8 +61,8 @@ namespace WK.Example
 			return true;
 		}
 
-		// What is on screen: the active objects' paths with their labels' text, sprites, textures,
-		// slider and toggle values.
+		// What is on screen: the active objects' paths (and places, where moved) with their labels'
+		// text, sprites, textures, slider and toggle values.
 		public string Show()
 		{
 			StringBuilder text = new StringBuilder();
@@ -71,6 +71,9 @@ namespace WK.Example
 				if (!go.activeInHierarchy)
 					continue;
 				text.Append(PathOf(go));
+				Vector3 at = go.transform.localPosition;
+				if (at != Vector3.zero)
+					text.Append(string.Format(" at ({0:0}, {1:0})", at.x, at.y));
 				foreach (Component c in go.GetComponents<Component>())
 				{
 					if (c is UILabel label) text.Append(" \"").Append(label.text).Append('"');

@@ -62,7 +62,7 @@ namespace WK.Example
 		{
 			if (added is PoolManager pool)
 			{
-				GameObject prefab = Child(Prefabs(pool.gameObject), "prefab_" + owner.GetType().Name);
+				GameObject prefab = Child(Prefabs(pool.gameObject), owner is GemEffect ? "gem" : "item");
 				if (owner is GameItemManagerBase)
 					Fill(prefab.AddComponent<GameItem>());
 				else if (owner is HealUI)
