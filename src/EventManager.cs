@@ -7,11 +7,15 @@ using System.Collections.Generic;
 /// </summary>
 public static class EventManager
 {
-	static Dictionary<(Type, string), List<Delegate>> table = new Dictionary<(Type, string), List<Delegate>>();
+	static Dictionary<string, List<Delegate>> table = new Dictionary<string, List<Delegate>>();
 
-	static (Type, string) Key(object e) { return (e.GetType(), e.ToString()); }
+	static string Key(object e) { return e.GetType().FullName + "." + e.ToString(); }
 
-	static bool Dead(Delegate d) { return d.Target is UnityEngine.Object o && o == null; }
+	static bool Dead(Delegate d)
+	{
+		UnityEngine.Object o = d.Target as UnityEngine.Object;
+		return !ReferenceEquals(o, null) && o == null;
+	}
 
 	static void Add(object e, Delegate d)
 	{
@@ -39,24 +43,36 @@ public static class EventManager
 	public static void Broadcast(object e)
 	{
 		foreach (Delegate d in Live(e))
-			if (d is Action a && !Dead(d)) a();
+		{
+			Action a = d as Action;
+			if (a != null && !Dead(d)) a();
+		}
 	}
 
 	public static void Broadcast<T>(object e, T t)
 	{
 		foreach (Delegate d in Live(e))
-			if (d is Action<T> a && !Dead(d)) a(t);
+		{
+			Action<T> a = d as Action<T>;
+			if (a != null && !Dead(d)) a(t);
+		}
 	}
 
 	public static void Broadcast<T, U>(object e, T t, U u)
 	{
 		foreach (Delegate d in Live(e))
-			if (d is Action<T, U> a && !Dead(d)) a(t, u);
+		{
+			Action<T, U> a = d as Action<T, U>;
+			if (a != null && !Dead(d)) a(t, u);
+		}
 	}
 
 	public static void Broadcast<T, U, V>(object e, T t, U u, V v)
 	{
 		foreach (Delegate d in Live(e))
-			if (d is Action<T, U, V> a && !Dead(d)) a(t, u, v);
+		{
+			Action<T, U, V> a = d as Action<T, U, V>;
+			if (a != null && !Dead(d)) a(t, u, v);
+		}
 	}
 }

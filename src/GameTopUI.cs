@@ -118,49 +118,41 @@ public class GameTopUI : MonoBehaviour
 		scoreN.transform.DOComplete();
 		scoreN.transform.DOPunchScale(VectorUtil.scale2D(1f), 0.2f, 1, 1f);
 
-		// Level changes only when hitCount hits a threshold exactly, so a critical's +2 can step
-		// over one, e.g. 49 to 51.
-		if(hitCount == 50)
+		// Level follows the highest threshold hitCount has reached, so a critical's +2 that steps
+		// over one, e.g. 49 to 51, still counts.
+		if(hitCount >= 50)
 		{
 			level = 2;
 		}
-		else
-		if(hitCount == 100)
+		if(hitCount >= 100)
 		{
 			level = 3;
 		}
-		else
-		if(hitCount == 200)
+		if(hitCount >= 200)
 		{
 			level = 4;
 		}
-		else
-		if(hitCount == 300)
+		if(hitCount >= 300)
 		{
 			level = 5;
 		}
-		else
-		if(hitCount == 400)
+		if(hitCount >= 400)
 		{
 			level = 6;
 		}
-		else
-		if(hitCount == 500)
+		if(hitCount >= 500)
 		{
 			level = 7;
 		}
-		else
-		if(hitCount == 600)
+		if(hitCount >= 600)
 		{
 			level = 8;
 		}
-		else
-		if(hitCount == 700)
+		if(hitCount >= 700)
 		{
 			level = 9;
 		}
-		else
-		if(hitCount == 1000)
+		if(hitCount >= 1000)
 		{
 			level = 10;
 		}

@@ -1,7 +1,8 @@
 using UnityEngine;
 
 /// <summary>
-/// Event names for the iOS Game Center bridge; nothing listens to or sends them on Android.
+/// Event names for the iOS Game Center bridge; the lobby sends and listens to some of them, but
+/// nothing on Android answers them.
 /// </summary>
 public class KiwiIOS_GameCenter : MonoBehaviour
 {

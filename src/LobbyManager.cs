@@ -138,11 +138,13 @@ public class LobbyManager : MonoBehaviour
     }
 
     /// <summary>
-    /// The loaded json is saved whatever isSuccess says, then the lobby scene is reloaded so every
-    /// component reads the new data.
+    /// A loaded json is saved, then the lobby scene is reloaded so every component reads the new
+    /// data; a failed load leaves the progress as it was.
     /// </summary>
     void LoadGameResult(bool isSuccess, string json, string description)
     {
+        if (!isSuccess)
+            return;
         UserData.Instance.Save(json, true);
         KiwiManager.Instance.Go(KiwiManager.SceneName.SceneLobby);
     }
@@ -342,14 +344,8 @@ public class LobbyManager : MonoBehaviour
 
         Defines.backspacePopup = true;
 
-        sel.Open();
-
-        // Music is lowered while any popup is open and restored to 1.0 when the stack empties.
-        UserData.Instance.SetVolumeMusic(0.7f);
-
         // A non-overlapping popup closes the other non-overlapping, unlocked popups underneath it,
-        // but they stay in OpenPopupList, so later back presses close them a second time before
-        // reaching older entries.
+        // and they leave OpenPopupList.
         if (!sel.isOverlap)
         {
             var findList = OpenPopupList.FindAll (APopup => APopup.isOverlap == false && APopup.isLock == false);
@@ -358,11 +354,19 @@ public class LobbyManager : MonoBehaviour
                 for (int i = 0; i < findList.Count; i++)
                 {
                     findList[i].Close();
+                    OpenPopupList.Remove(findList[i]);
                 }
             }
         }
 
+        // On the list before its Open runs, so a popup that closes itself from Open is the one
+        // closed.
         OpenPopupList.Add(sel);
+
+        sel.Open();
+
+        // Music is lowered while any popup is open and restored to 1.0 when the stack empties.
+        UserData.Instance.SetVolumeMusic(0.7f);
     }
 
     /// <summary>
@@ -389,8 +393,8 @@ public class LobbyManager : MonoBehaviour
     }
 
     /// <summary>
-    /// The argument is ignored; whatever is on top of the stack is closed, not necessarily the
-    /// popup that asked.
+    /// The argument is ignored and the top of the stack is closed: the popup that asked, since a
+    /// popup is on the list from its Open on.
     /// </summary>
     public void ClosePopup(APopup popup)
     {

@@ -6,7 +6,7 @@ using UnityEngine;
 public class NumberLongUI : MonoBehaviour
 {
 	public UILabel label;
-	public float duration = 0.5f;
+	const float duration = 0.5f;
 
 	long shown;
 	long from;

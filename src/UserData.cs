@@ -5,7 +5,7 @@ using JsonFx.Json;
 
 /// <summary>
 /// The player's live state. Saved fields mirror SaveData (its CopyTo/CopyFrom); the save is kept as
-/// JSON through ObscuredPrefs.
+/// JSON through ObscuredPrefs, and the instance reads it when it is first used.
 /// </summary>
 public class UserData
 {
@@ -18,6 +18,7 @@ public class UserData
 			if (instance == null)
 			{
 				instance = new UserData();
+				instance.Load();
 			}
 			return instance;
 		}
@@ -210,14 +211,14 @@ public class UserData
 			data = JsonReader.Deserialize<SaveData>(ObscuredPrefs.GetString(SAVE_KEY));
 		}
 		catch (System.Exception) { }
-		(data ?? new SaveData()).CopyTo(this);
+		if (data == null)
+			data = new SaveData();
+		data.CopyTo(this);
 	}
 
 	public void Reset()
 	{
 		new SaveData().CopyTo(this);
-		lastMenu = LobbyManager.MENU_LIST.LOBBY;
-		isAutoUpgrade = false;
 		isUpgrade10 = false;
 		Save(true);
 	}

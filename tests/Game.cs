@@ -66,6 +66,13 @@ namespace WK.Tests
 
 		public string Text(string name) { return host.Find(name).GetComponent<UILabel>().text; }
 
+		// The last console line that starts with the prefix, such as "[Audio] volume Music: ".
+		public string Last(string prefix)
+		{
+			string[] lines = Log.Split('\n');
+			return System.Array.FindLast(lines, l => l.StartsWith(prefix));
+		}
+
 		// The round's queue on one side ("list1" left, "list2" right), front first.
 		public System.Collections.Generic.List<GameItem> Items(string side)
 		{

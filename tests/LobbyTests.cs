@@ -122,12 +122,39 @@ namespace WK.Tests
 		}
 
 		[Fact]
+		public void AutoUpgradeFromTheResultBuysTheNextTryAndTheBackKeyClosesThePopupOnTop()
+		{
+			using (Game g = new Game().ToLobby())
+			{
+				UserData u = Game.User;
+				u.coin = 300;
+				g.Tap("menuLobby/btn_upgrade");
+				g.Tap("popupUpgradeEquipment/btn_upgrade");
+				g.Wait(3.1f);
+				// The result's close reopens the upgrade, which buys the next try as it opens.
+				g.Tap(Result + "/tg_success");
+				g.Tap(Result + "/btn_close1");
+				Assert.Equal(0, u.coin);
+				Assert.True(g.Shown(Result));
+				Assert.False(g.Shown("popupUpgradeEquipment"));
+				g.Wait(3.1f);
+				g.Key(KeyCode.Escape);
+				Assert.False(g.Shown(Result));
+				Assert.Equal("[Audio] volume Music: 1", g.Last("[Audio] volume Music"));
+				g.Key(KeyCode.Escape);
+				Assert.Equal(Localization.Get("Game_SaveQuit"), g.Text("noticePopup/lb_text"));
+			}
+		}
+
+		[Fact]
 		public void AutoUpgradeRepeatsUntilSuccessOrNoCoinsAndTheBoughtSpeedRollsTenTimesFaster()
 		{
 			using (Game g = new Game().ToLobby())
 			{
 				UserData u = Game.User;
 				const string speed = "popupUpgradeEquipment/UpgradeSpeed/";
+				int rolls = 0;
+				EventManager.AddListener<LobbyManager.POPUP_LIST>(LobbyManager.EVENT.POPUP_OPEN, p => { if (p == LobbyManager.POPUP_LIST.UPGRADE_EQUIPMENT_RESULT) rolls++; });
 				g.Tap("menuLobby/btn_upgrade");
 				Assert.False(g.Shown(speed + "button"));
 				g.Tap("popupUpgradeEquipment/btn_close");
@@ -145,8 +172,8 @@ namespace WK.Tests
 				Assert.Equal(199, u.power);
 				// Three rolls take 9 s at normal speed.
 				g.Wait(1.2f);
-				Assert.Equal(0, u.coin % 19900);
-				Assert.True(u.power == 200 ? g.Shown(Result + "/goSuccess") : u.coin == 0 && g.Shown("popupUpgradeEquipment/tg_success"));
+				Assert.Equal((3 - rolls) * 19900, u.coin);
+				Assert.True(u.power == 200 ? g.Shown(Result + "/goSuccess") : rolls == 3 && g.Shown("popupUpgradeEquipment/tg_success"));
 				Assert.Equal(1f, Time.timeScale);
 			}
 		}

@@ -9,19 +9,21 @@ namespace WK.Tests
 		[Fact]
 		public void EachToggleChangesItsSettingAndTheVolumes()
 		{
+			string folder;
 			using (Game g = new Game().ToLobby())
 			{
+				folder = g.folder;
 				UserData u = Game.User;
 				g.Tap("menuLobby/btn_option");
 				foreach (string b in new[] { "btn_music", "btn_sfx", "btn_notification", "btn_effect", "btn_vibration" })
 					g.Tap("popupOption/" + b);
 				Assert.Equal(new object[] { 0, 0, false, false, true }, new object[] { u.isBGM, u.isSFX, u.isNotification, u.isEffect, u.isVibration });
-				Assert.Equal(0f, AudioController.GetCategoryVolume("SFX"));
-				Assert.Contains("[Audio] volume Music: 0", g.Log);
+				Assert.Equal("[Audio] volume SFX: 0", g.Last("[Audio] volume SFX"));
+				Assert.Equal("[Audio] volume Music: 0", g.Last("[Audio] volume Music"));
 				// Closing the popup restores the music volume, scaled by the setting: it stays off.
 				g.Tap("popupOption/btn_close");
 				Assert.False(g.Shown("popupOption"));
-				Assert.Equal(0f, AudioController.GetCategoryVolume("Music"));
+				Assert.Equal("[Audio] volume Music: 0", g.Last("[Audio] volume Music"));
 				// With notifications off, leaving the game schedules none.
 				EngineHost.Pause(true);
 				Assert.Empty(AndroidNotificationManager.instance.scheduled);
@@ -32,7 +34,14 @@ namespace WK.Tests
 				Assert.True(g.host.Find("popupOption/btn_vibration").GetComponent<UIToggle>().value);
 				g.Tap("popupOption/btn_music");
 				Assert.Equal(1, u.isBGM);
-				Assert.Equal(1f, AudioController.GetCategoryVolume("Music"));
+				Assert.Equal("[Audio] volume Music: 1", g.Last("[Audio] volume Music"));
+				g.Quit();
+			}
+			// The title sets the volumes from the saved settings: effects stay off after a restart.
+			using (Game g = new Game(folder))
+			{
+				g.WaitFor(() => g.Shown("SceneTitle/root"));
+				Assert.Equal("[Audio] volume SFX: 0", g.Last("[Audio] volume SFX"));
 			}
 		}
 

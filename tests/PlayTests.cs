@@ -72,7 +72,12 @@ namespace WK.Tests
 			using (Game g = Round())
 			{
 				GameTopUI top = g.Find<GameTopUI>();
-				for (int i = 0; i < 99; i++)
+				for (int i = 0; i < 49; i++)
+					g.Pick(ItemSeed.TYPE.NORMAL);
+				// A critical from 49 to 51 hits passes the 50 threshold: the timer drains faster.
+				g.Pick(ItemSeed.TYPE.CRITICAL);
+				Assert.Equal(2, top.level);
+				for (int i = 0; i < 49; i++)
 					g.Pick(ItemSeed.TYPE.NORMAL);
 				Assert.DoesNotContain(g.Items("list2"), item => item.type == ItemSeed.TYPE.GEM);
 				g.Pick(ItemSeed.TYPE.NORMAL);

@@ -22,6 +22,11 @@ namespace WK.Tests
 				Game.User.coin = 777;
 				g.Tap("menuLobby/btn_shop");
 				g.Tap("popupShop/btn_cloudload");
+				// With no cloud save yet, a download fails and leaves the progress as it was.
+				g.Tap("popupCloudStorage/btn_download");
+				g.Tap("noticePopup/buttonYes");
+				g.Wait(0.5f);
+				Assert.Equal(777, Game.User.coin);
 				g.Tap("popupCloudStorage/btn_upload");
 				Assert.Equal(Localization.Get("Base_CloudSave_SaveConfirm"), g.Text("noticePopup/lb_text"));
 				g.Tap("noticePopup/buttonYes");
@@ -79,9 +84,12 @@ namespace WK.Tests
 			{
 				Game.User.power = 100;
 				Game.User.repairTime = 600;
+				// A popup opened over another closes it, and the back key then closes the new one.
 				g.Tap("menuLobby/btn_option");
-				g.Key(KeyCode.Escape);
+				g.Tap("menuLobby/btn_shop");
 				Assert.False(g.Shown("popupOption"));
+				g.Key(KeyCode.Escape);
+				Assert.False(g.Shown("popupShop"));
 				Assert.False(g.Shown("noticePopup"));
 				g.Tap("menuLobby/btn_equipment");
 				Assert.True(g.Shown("menuEquipment"));
