@@ -41,20 +41,39 @@ namespace WK.Example
 					continue;
 				if ((field.GetValue(component) as UnityEngine.Object) != null || type.IsAbstract || chain.Contains(type))
 					continue;
-				GameObject go = Child(component.gameObject, field.Name);
-				if (type == typeof(GameObject))
-					field.SetValue(component, go);
-				else if (type == typeof(Transform))
-					field.SetValue(component, go.transform);
-				else
-				{
-					Component added = go.AddComponent(type);
-					Prepare(component, added);
-					field.SetValue(component, added);
-					Fill(added, chain);
-				}
+				Make(component, field, component.gameObject, chain);
 			}
 			chain.Remove(component.GetType());
+		}
+
+		// The field's object, made as a child of `under` and filled in its turn.
+		static GameObject Make(Component component, FieldInfo field, GameObject under, HashSet<Type> chain)
+		{
+			Type type = field.FieldType;
+			GameObject go = Child(under, field.Name);
+			if (type == typeof(GameObject))
+				field.SetValue(component, go);
+			else if (type == typeof(Transform))
+				field.SetValue(component, go.transform);
+			else
+			{
+				Component added = go.AddComponent(type);
+				Prepare(component, added);
+				field.SetValue(component, added);
+				Fill(added, chain);
+			}
+			return go;
+		}
+
+		// Makes the field `parent` of a component, and the named fields' objects under it, where the
+		// game shows and hides them through that parent.
+		static GameObject Under(Component component, string parent, params string[] fields)
+		{
+			HashSet<Type> chain = new HashSet<Type> { component.GetType() };
+			GameObject holder = Make(component, component.GetType().GetField(parent), component.gameObject, chain);
+			foreach (string field in fields)
+				Make(component, component.GetType().GetField(field), holder, chain);
+			return holder;
 		}
 
 		// What the generic step can't know, set on a new component before its fields are filled.
@@ -87,19 +106,43 @@ namespace WK.Example
 					ShopItem item = Child(shop.gameObject, "item" + i).AddComponent<ShopItem>();
 					item.itemNo = i;
 					shop.itemList.Add(Fill(item));
+					// No banner and the 10x speed have no rate or time to show.
+					if (i >= 6) { UnityEngine.Object.Destroy(item.lb_rate.gameObject); UnityEngine.Object.Destroy(item.lb_time.gameObject); }
 				}
 			}
 			else if (added is PopupTreasure treasure)
 			{
+				Under(treasure, "goRing");
+				Under(treasure, "goNeck");
+				Under(treasure, "goBuy", "icon_ring", "lb_option", "lb_price", "lb_rate", "btn_buy", "btn_soldout");
 				for (int i = 1; i <= 12; i++)
 				{
-					treasure.ringList.Add(Add<RingItem>(treasure.gameObject, "ring" + i));
-					treasure.neckList.Add(Add<NeckItem>(treasure.gameObject, "neck" + i));
+					treasure.ringList.Add(Add<RingItem>(treasure.goRing, "ring" + i));
+					treasure.neckList.Add(Add<NeckItem>(treasure.goNeck, "neck" + i));
 				}
 				treasure.tg_ring = Add<UIToggle>(treasure.gameObject, "tg_ring");
 				treasure.tg_neck = Add<UIToggle>(treasure.gameObject, "tg_neck");
 				treasure.tg_ring.group = treasure.tg_neck.group = 1;
 				treasure.tg_ring.value = true;
+			}
+			else if (added is PopupUgradeEquipmentResult result)
+			{
+				Under(result, "goSuccess", "btn_close1");
+				Under(result, "goFail", "btn_close2");
+			}
+			else if (added is PopupUpgradeEquipment upgrade)
+				Under(upgrade, "goToggle", "tg_success");
+			else if (added is ComboUI combo)
+			{
+				Under(combo, "root", "lb_combo");
+				Under(combo, "slder_fever").SetActive(false);
+			}
+			else if (added is SleepUI sleep)
+				Under(sleep, "goUI", "slider_timer");
+			else if (added is LobbyMenu menu)
+			{
+				Under(menu, "btn_recovery", "lb_recoveryTime");
+				Under(menu, "btn_repair", "lb_repairTime");
 			}
 		}
 

@@ -37,7 +37,7 @@ namespace WK.Tests
 				Assert.Equal("2%", g.Text("Buff2/lb_rate"));
 				Assert.InRange(u.recoveryTime, 895, 900);
 				Assert.InRange(u.repairTime, 95, 100);
-				Assert.StartsWith("14:5", g.Text("menuLobby/lb_recoveryTime"));
+				Assert.StartsWith("14:5", g.Text("menuLobby/btn_recovery/lb_recoveryTime"));
 				Assert.True(g.Shown("menuLobby/btn_recovery"));
 				Assert.False(g.Shown("menuLobby/btn_play"));
 				// The gap is counted once.
@@ -55,8 +55,8 @@ namespace WK.Tests
 				u.repairTime = 65.5f;
 				u.durability = 0;
 				g.Wait(1);
-				Assert.Equal("02:04", g.Text("menuLobby/lb_recoveryTime"));
-				Assert.Equal("01:04", g.Text("menuLobby/lb_repairTime"));
+				Assert.Equal("02:04", g.Text("menuLobby/btn_recovery/lb_recoveryTime"));
+				Assert.False(g.Shown("menuLobby/btn_repair/lb_repairTime"));
 				Assert.False(g.Shown("menuLobby/btn_play"));
 				g.Tap("menuLobby/btn_recovery");
 				g.Tap("popupRecovery/btn_video");
@@ -93,6 +93,8 @@ namespace WK.Tests
 				g.Tap("popupUpgradeEquipment/btn_upgrade");
 				Assert.Equal(900, u.coin);
 				Assert.True(g.Shown(Result));
+				// No close button while the roll runs.
+				Assert.False(g.Shown("btn_close1") || g.Shown("btn_close2"));
 				g.Wait(2.8f);
 				Assert.Equal(1, u.power);
 				g.Wait(0.3f);
@@ -100,7 +102,7 @@ namespace WK.Tests
 				Assert.True(g.Shown(Result + "/goSuccess"));
 				Assert.Equal("+2", g.Text("WeaponInfo/lb_power"));
 				// Closing the result brings back the upgrade for the next level.
-				g.Tap(Result + "/btn_close1");
+				g.Tap(Result + "/goSuccess/btn_close1");
 				Assert.Equal("Success chance : 98.500%", g.Text(Chance));
 				Assert.Equal("200", g.Text("popupUpgradeEquipment/lb_price"));
 				g.Tap("popupUpgradeEquipment/btn_close");
@@ -133,7 +135,7 @@ namespace WK.Tests
 				g.Wait(3.1f);
 				// The result's close reopens the upgrade, which buys the next try as it opens.
 				g.Tap(Result + "/tg_success");
-				g.Tap(Result + "/btn_close1");
+				g.Tap(Result + "/goSuccess/btn_close1");
 				Assert.Equal(0, u.coin);
 				Assert.True(g.Shown(Result));
 				Assert.False(g.Shown("popupUpgradeEquipment"));
@@ -165,7 +167,7 @@ namespace WK.Tests
 				g.Tap("menuLobby/btn_upgrade");
 				g.Tap(speed + "button");
 				Assert.True(g.Shown(speed + "speed10x"));
-				g.Tap("popupUpgradeEquipment/tg_success");
+				g.Tap("popupUpgradeEquipment/goToggle/tg_success");
 				g.Tap("popupUpgradeEquipment/btn_upgrade");
 				g.Wait(0.25f);
 				Assert.Equal(2 * 19900, u.coin);
@@ -173,7 +175,7 @@ namespace WK.Tests
 				// Three rolls take 9 s at normal speed.
 				g.Wait(1.2f);
 				Assert.Equal((3 - rolls) * 19900, u.coin);
-				Assert.True(u.power == 200 ? g.Shown(Result + "/goSuccess") : rolls == 3 && g.Shown("popupUpgradeEquipment/tg_success"));
+				Assert.True(u.power == 200 ? g.Shown(Result + "/goSuccess") : rolls == 3 && g.Shown("popupUpgradeEquipment/goToggle/tg_success"));
 				Assert.Equal(1f, Time.timeScale);
 			}
 		}
@@ -186,7 +188,7 @@ namespace WK.Tests
 				UserData u = Game.User;
 				u.coin = 99;
 				g.Tap("menuLobby/btn_upgrade");
-				g.Tap("popupUpgradeEquipment/tg_success");
+				g.Tap("popupUpgradeEquipment/goToggle/tg_success");
 				Assert.True(u.isAutoUpgrade);
 				g.Tap("popupUpgradeEquipment/btn_upgrade");
 				Assert.Equal(99, u.coin);

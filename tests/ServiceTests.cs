@@ -60,11 +60,11 @@ namespace WK.Tests
 				Game.User.bestscore = 1234;
 				Game.User.coin = 999;
 				g.Tap("menuLobby/btn_treasure");
-				g.Tap("popupTreasure/ring1");
-				g.Tap("popupTreasure/btn_buy");
+				g.Tap("popupTreasure/goRing/ring1");
+				g.Tap("popupTreasure/goBuy/btn_buy");
 				Assert.Empty(play.achievements);
 				Game.User.coin = 1000;
-				g.Tap("popupTreasure/btn_buy");
+				g.Tap("popupTreasure/goBuy/btn_buy");
 				Assert.Equal(0, Game.User.coin);
 				Assert.Equal(new[] { "YOUR_ACHIEVEMENT_RING_1_ID" }, play.achievements);
 				g.Tap("popupTreasure/btn_close");
