@@ -231,7 +231,9 @@ namespace WK.Example
 			go.AddComponent<KiwiAOS_UnityAds>();
 			go.AddComponent<KiwiAOS_AdColony>();
 			go.AddComponent<KiwiAOS_Admob>();
-			go.AddComponent<KiwiDAU>();
+			KiwiDAU dau = go.AddComponent<KiwiDAU>();
+			dau.id = "wk";
+			dau.url = serverUrl + "cwidget/{0}/ffffff000000.png";
 			go.SetActive(true);
 			return go;
 		}

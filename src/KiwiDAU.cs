@@ -5,6 +5,8 @@ public class KiwiDAU : MonoBehaviour
     float time;
     public string id = string.Empty;
     public float updateTime = 60;
+    // The counter's address; {0} takes the id.
+    public string url = "http://whos.amung.us/cwidget/{0}/ffffff000000.png";
 
     void Update()
     {
@@ -28,8 +30,7 @@ public class KiwiDAU : MonoBehaviour
 
     void SendPacket()
     {
-        string make = "http://whos.amung.us/cwidget/{0}/ffffff000000.png";
-        WWW www = new WWW( string.Format(make, id) );
+        WWW www = new WWW( string.Format(url, id) );
     }
 
     bool IsCheck()

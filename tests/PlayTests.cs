@@ -128,7 +128,9 @@ namespace WK.Tests
 				Assert.Equal("[C8C8C8]Silver1[-]", g.Text("popupGradeUp/lb_grade"));
 				Assert.Equal("ico_grade_10", g.Find<PopupGradeUp>().icon_grade.spriteName);
 				Assert.Equal("[C8C8C8]950[-]", g.Text("GradeUI/lb_combo")); // mend 3: Silver, not gold
+				// The popup that the lobby opens as it starts takes the back key: no quit question.
 				g.Key(KeyCode.Escape);
+				Assert.False(g.Shown("noticePopup"));
 				g.Wait(2.4f);
 				Assert.True(g.Shown("popupGradeUp"));
 				Assert.False(g.Shown("popupGradeUp/btn_close"));

@@ -139,6 +139,30 @@ namespace WK.Tests
 		}
 
 		[Fact]
+		public void DauPingsTheCounterEachMinuteOutsideRoundsOnly()
+		{
+			using (Game g = new Game().ToLobby())
+			{
+				GameServer server = g.host.server;
+				Assert.Equal(1, server.dauPings);
+				Assert.Contains("[GameServer] DAU ping 1 from wk", g.Log);
+				g.WaitFor(() => server.dauPings == 2, 60);
+				g.Wait(59);
+				// A round that starts a second before the next ping holds it back until the lobby.
+				Game.User.bestscore = 5;
+				g.Tap("menuLobby/btn_play");
+				g.WaitFor(() => g.Shown("SceneGame/root") && KiwiManager.Instance.isLoaded);
+				g.Pick(ItemSeed.TYPE.NORMAL);
+				g.WaitFor(() => g.Shown("popupResult/goTimeOut"));
+				g.Wait(1);
+				Assert.Equal(2, server.dauPings);
+				g.Tap("popupResult/btn_close");
+				g.ToLobby();
+				g.WaitFor(() => server.dauPings == 3, 2);
+			}
+		}
+
+		[Fact]
 		public void AnEditedSaveIsDetectedAndSendsTheGameBackToTheTitle()
 		{
 			string folder;

@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using Xunit;
 
 namespace WK.Tests
@@ -95,16 +96,24 @@ namespace WK.Tests
 				Assert.Equal(Localization.Get("Base_CloudSave_Complete"), g.Text("noticePopup/lb_text"));
 				g.Tap("noticePopup/buttonOk");
 
-				// The store still lists the same signed purchase: a restore sends it, but grants nothing.
+				// A purchase with a forged signature is refused by the server; the same signed purchase
+				// again is granted once only.
 				u.is10x = false;
-				AndroidInAppPurchaseManager.Instance.Inventory.Purchases.Add(paid);
+				List<GooglePurchaseTemplate> owned = AndroidInAppPurchaseManager.Instance.Inventory.Purchases;
 				try
 				{
+					owned.Add(new GooglePurchaseTemplate { SKU = paid.SKU, originalJson = paid.originalJson, signature = "forged" });
 					g.Tap("popupShop/btn_restore");
 					g.WaitFor(() => Purchases(g) == 2);
 					g.Wait(0.2f);
+					Assert.False(u.is10x);
+					Assert.False(g.Shown("noticePopup"));
+					owned[0] = paid;
+					g.Tap("popupShop/btn_restore");
+					g.WaitFor(() => Purchases(g) == 3);
+					g.Wait(0.2f);
 				}
-				finally { AndroidInAppPurchaseManager.Instance.Inventory.Purchases.Clear(); }
+				finally { owned.Clear(); }
 				Assert.False(u.is10x);
 				Assert.Equal(Localization.Get("Base_Purchase_Already"), g.Text("noticePopup/lb_text"));
 			}

@@ -36,6 +36,9 @@ public class AndroidInAppPurchaseManager : SA_Singleton<AndroidInAppPurchaseMana
 
 	public AndroidInventory Inventory { get { return inventory; } }
 
+	// The signature this stand-in gives a purchase's originalJson; the game server stand-in checks it.
+	internal static string Sign(string originalJson) { return Convert.ToBase64String(SHA256.HashData(Encoding.UTF8.GetBytes(originalJson ?? ""))); }
+
 	static void Raise(Action<BillingResult> a, BillingResult r) { if (a != null) a(r); }
 
 	public void LoadStore() { Raise(ActionBillingSetupFinished, new BillingResult(true, "billing set up")); }
@@ -53,7 +56,7 @@ public class AndroidInAppPurchaseManager : SA_Singleton<AndroidInAppPurchaseMana
 		nextPaid = false;
 		var p = new GooglePurchaseTemplate { SKU = sku, orderId = "GPA." + Guid.NewGuid().ToString("N"), token = Guid.NewGuid().ToString("N"), developerPayload = developerPayload };
 		p.originalJson = JsonConvert.SerializeObject(new { productId = sku, p.orderId, purchaseToken = p.token, developerPayload, purchaseTime = DateTimeOffset.UtcNow.ToUnixTimeMilliseconds() });
-		p.signature = Convert.ToBase64String(SHA256.HashData(Encoding.UTF8.GetBytes(p.originalJson)));
+		p.signature = Sign(p.originalJson);
 		inventory.Purchases.Add(p);
 		Debug.Log("[Billing] purchased " + sku + " (" + p.orderId + ")");
 		Raise(ActionProductPurchased, new BillingResult(true, "paid", p));

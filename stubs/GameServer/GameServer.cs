@@ -1,10 +1,11 @@
-// Stand-in for the game's own server: an HttpListener on a free loopback port that reads Kiwi_WWW's POST (userId, osType, clientVersion, sendData) and answers an SP.RESPONSE as JSON.
+// Stand-in for the game's own server and the DAU counter: an HttpListener on a free loopback port that reads Kiwi_WWW's POST (userId, osType, clientVersion, sendData) and answers an SP.RESPONSE as JSON; a purchase is granted (R0100) only with the signature the billing stand-in gives its originalJson, else refused (R0110); a DAU ping (GET /cwidget/ID/...) is counted with a console line.
 using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Net;
 using System.Net.Sockets;
 using System.Text;
+using System.Threading;
 using System.Threading.Tasks;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
@@ -58,8 +59,18 @@ public class GameServer
 		listener = null;
 	}
 
+	// The DAU pings counted so far (a GET of /cwidget/ID/...).
+	public int dauPings;
+
 	void Answer(HttpListenerContext c)
 	{
+		string[] path = c.Request.Url.AbsolutePath.Split('/');
+		if (path.Length > 2 && path[1] == "cwidget")
+		{
+			Console.WriteLine("[GameServer] DAU ping " + Interlocked.Increment(ref dauPings) + " from " + path[2]);
+			c.Response.Close();
+			return;
+		}
 		string body;
 		using (var r = new StreamReader(c.Request.InputStream, Encoding.UTF8)) body = r.ReadToEnd();
 		string reply;
@@ -88,8 +99,9 @@ public class GameServer
 		lock (received) received.Add(req);
 
 		var res = new JObject { ["RESPONSE_COMMON"] = new JObject { ["serverVersion"] = serverVersion, ["result"] = "R0000" } };
-		if (req.sendData["REQUEST_PURCHASE_ANDROID"] != null)
-			res["RESPONSE_PURCHASE"] = new JObject { ["result"] = "R0100" };
+		JToken purchase = req.sendData["REQUEST_PURCHASE_ANDROID"];
+		if (purchase != null)
+			res["RESPONSE_PURCHASE"] = new JObject { ["result"] = (string)purchase["signature"] == AndroidInAppPurchaseManager.Sign((string)purchase["originalJson"]) ? "R0100" : "R0110" };
 		if (req.sendData["REQUEST_TIME"] != null)
 			res["RESPONSE_TIME"] = new JObject { ["time"] = DateTimeOffset.UtcNow.ToUnixTimeSeconds() };
 		if (req.sendData["REQUEST_VERSION"] != null)

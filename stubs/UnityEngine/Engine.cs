@@ -244,6 +244,8 @@ namespace UnityEngine {
 			if (scenes.TryGetValue(op.scene, out Action build)) build();
 			else Debug.LogError("Scene '" + op.scene + "' couldn't be loaded because it has not been registered.");
 			op.progress = 1f; op.isDone = true;
+			// As in Unity, what waits on the load resumes after the new scene's Awake and OnEnable, before its Start.
+			foreach (Coroutine c in routines.ToArray()) if (c.wait == op && !c.done && !c.owner.destroyed && c.owner.go.on) Advance(c);
 		}
 
 		internal static void Reset() {
