@@ -88,7 +88,7 @@ namespace WK.Tests
 			Tap("btn_left");
 		}
 
-		// Quits as the player closing the game would, then stops this game.
+		// Quits as the player closing the game would: OnApplicationQuit reaches every component.
 		public void Quit()
 		{
 			Application.Quit();

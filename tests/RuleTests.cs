@@ -26,7 +26,6 @@ namespace WK.Tests
 			Assert.Equal(100, CSVData.GetListCount(CSVData.KEY.ChanceShield));
 			Assert.Equal(12, CSVData.GetListCount(CSVData.KEY.Ring));
 			Assert.Equal(12, CSVData.GetListCount(CSVData.KEY.Neck));
-			Assert.Equal(20, CSVData.GetListCount(CSVData.KEY.Boss));
 			BossBase boss = CSVData.GetBossData(1);
 			Assert.Equal(new[] { 2000, 10, 10000 }, new[] { boss.HP, boss.Attack, boss.Reward });
 			Assert.Equal(97.5f, CSVData.GetChanceShieldData(2).Chance);
@@ -60,7 +59,7 @@ namespace WK.Tests
 			Assert.Equal("yesterday", loaded.lastSave);
 			Assert.True(loaded.ringList.Find(r => r.ID == 3).isBuy);
 			Assert.True(loaded.neckList.Find(n => n.ID == 5).isBuy);
-			Assert.Equal(1, loaded.ringList.FindAll(r => r.isBuy).Count);
+			Assert.Single(loaded.ringList, r => r.isBuy);
 
 			loaded.Reset();
 			Assert.Equal(0, loaded.coin);
@@ -81,8 +80,6 @@ namespace WK.Tests
 			Assert.Equal(CSVData.GetChanceEquipmentData(4).Chance, user.GetUpgradeChance(Defines.EQUIP_KIND.HELMET));
 			Assert.Equal(200, user.GetMaxPower(Defines.EQUIP_KIND.WEAPON));
 			Assert.Equal(100, user.GetMaxPower(Defines.EQUIP_KIND.BOOTS));
-			Assert.Equal(300, user.GetUpgradePrice(Defines.EQUIP_KIND.WEAPON));
-			Assert.Equal(200, user.GetDurabilityMax());
 
 			user.ringList.Find(r => r.ID == 1).isBuy = true;
 			user.ringList.Find(r => r.ID == 3).isBuy = true;

@@ -35,8 +35,6 @@ namespace CodeStage.AntiCheat.ObscuredTypes
 		}
 
 		public static bool HasKey(string key) { return PlayerPrefs.HasKey(key); }
-		public static void DeleteKey(string key) { PlayerPrefs.DeleteKey(key); }
-		public static void Save() { PlayerPrefs.Save(); }
 
 		public static void SetString(string key, string value) { Put(key, value ?? ""); }
 		public static string GetString(string key, string defaultValue = "") { return Take(key) ?? defaultValue; }
@@ -46,13 +44,6 @@ namespace CodeStage.AntiCheat.ObscuredTypes
 		{
 			int r;
 			return int.TryParse(Take(key), NumberStyles.Integer, CultureInfo.InvariantCulture, out r) ? r : defaultValue;
-		}
-
-		public static void SetFloat(string key, float value) { Put(key, value.ToString("R", CultureInfo.InvariantCulture)); }
-		public static float GetFloat(string key, float defaultValue = 0)
-		{
-			float r;
-			return float.TryParse(Take(key), NumberStyles.Float, CultureInfo.InvariantCulture, out r) ? r : defaultValue;
 		}
 	}
 }

@@ -4,7 +4,6 @@ using UnityEngine;
 
 public class AdColonyAd
 {
-	public string zoneID;
 }
 
 public static class AdColony

@@ -8,15 +8,13 @@ public enum GADBannerSize { BANNER, SMART_BANNER }
 public class GoogleMobileAdBanner
 {
 	public readonly int id;
-	public readonly TextAnchor anchor;
-	public readonly GADBannerSize size;
 	public bool IsLoaded { get; private set; }
 	public bool IsOnScreen { get; private set; }
 	bool showOnLoad;
 
 	public GoogleMobileAdBanner(int id, TextAnchor anchor, GADBannerSize size)
 	{
-		this.id = id; this.anchor = anchor; this.size = size;
+		this.id = id;
 		IsLoaded = true;
 		Debug.Log("[Admob] banner " + id + " created and loaded (" + size + ", " + anchor + ")");
 	}
@@ -35,7 +33,7 @@ public class GoogleMobileAdBanner
 public static class GoogleMobileAd
 {
 	public static readonly List<GoogleMobileAdBanner> banners = new List<GoogleMobileAdBanner>();
-	public static readonly List<int> interstitials = new List<int>();
+	static readonly List<int> interstitials = new List<int>();
 	public static int interstitialsShown { get; private set; }
 	public static event Action OnInterstitialClosed;
 	static int nextId = 1;

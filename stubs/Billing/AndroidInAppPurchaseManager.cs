@@ -8,7 +8,7 @@ using UnityEngine;
 
 public class GooglePurchaseTemplate
 {
-	public string SKU, orderId, token, developerPayload, originalJson, signature;
+	public string SKU, originalJson, signature;
 }
 
 public class AndroidInventory
@@ -54,11 +54,12 @@ public class AndroidInAppPurchaseManager : SA_Singleton<AndroidInAppPurchaseMana
 			return;
 		}
 		nextPaid = false;
-		var p = new GooglePurchaseTemplate { SKU = sku, orderId = "GPA." + Guid.NewGuid().ToString("N"), token = Guid.NewGuid().ToString("N"), developerPayload = developerPayload };
-		p.originalJson = JsonConvert.SerializeObject(new { productId = sku, p.orderId, purchaseToken = p.token, developerPayload, purchaseTime = DateTimeOffset.UtcNow.ToUnixTimeMilliseconds() });
+		string orderId = "GPA." + Guid.NewGuid().ToString("N");
+		var p = new GooglePurchaseTemplate { SKU = sku };
+		p.originalJson = JsonConvert.SerializeObject(new { productId = sku, orderId, purchaseToken = Guid.NewGuid().ToString("N"), developerPayload, purchaseTime = DateTimeOffset.UtcNow.ToUnixTimeMilliseconds() });
 		p.signature = Sign(p.originalJson);
 		inventory.Purchases.Add(p);
-		Debug.Log("[Billing] purchased " + sku + " (" + p.orderId + ")");
+		Debug.Log("[Billing] purchased " + sku + " (" + orderId + ")");
 		Raise(ActionProductPurchased, new BillingResult(true, "paid", p));
 	}
 

@@ -6,14 +6,13 @@ using UnityEngine;
 public class AndroidNotificationBuilder
 {
 	public int Id, Time;
-	public string Title, Message, SoundName, LargeIcon, IconName;
-	public bool Vibration;
+	public string Title, Message;
 
 	public AndroidNotificationBuilder(int id, string title, string message, int time) { Id = id; Title = title; Message = message; Time = time; }
-	public void SetSoundName(string name) { SoundName = name; }
-	public void SetVibration(bool vibration) { Vibration = vibration; }
-	public void SetLargeIcon(string icon) { LargeIcon = icon; }
-	public void SetIconName(string icon) { IconName = icon; }
+	public void SetSoundName(string name) { }
+	public void SetVibration(bool vibration) { }
+	public void SetLargeIcon(string icon) { }
+	public void SetIconName(string icon) { }
 }
 
 public class AndroidNotificationManager : SA_Singleton<AndroidNotificationManager>
@@ -45,9 +44,8 @@ public class ISN_LocalNotification
 	public int Id;
 	public DateTime Date;
 	public string Message;
-	public bool UseSound;
 
-	public ISN_LocalNotification(DateTime time, string message, bool useSound = true) { Date = time; Message = message; UseSound = useSound; }
+	public ISN_LocalNotification(DateTime time, string message, bool useSound) { Date = time; Message = message; }
 	public void SetId(int id) { Id = id; }
 	public void Schedule() { ISN_Singleton<IOSNotificationController>.instance.Add(this); }
 }

@@ -17,7 +17,7 @@ public class GooglePlayConnectionResult
 
 public class GooglePlayerTemplate
 {
-	public string playerId, name;
+	public string playerId;
 }
 
 public class GooglePlayConnection : SA_Singleton<GooglePlayConnection>
@@ -31,7 +31,7 @@ public class GooglePlayConnection : SA_Singleton<GooglePlayConnection>
 	{
 		if (IsConnected) return;
 		string user = Environment.UserName;
-		GooglePlayManager.Instance.player = new GooglePlayerTemplate { playerId = "local-" + user, name = user };
+		GooglePlayManager.Instance.player = new GooglePlayerTemplate { playerId = "local-" + user };
 		IsConnected = true;
 		Debug.Log("[GooglePlay] connected as " + user);
 		if (ActionConnectionResultReceived != null) ActionConnectionResultReceived(new GooglePlayConnectionResult { IsSuccess = true });
@@ -85,11 +85,8 @@ public class GooglePlayManager : SA_Singleton<GooglePlayManager>
 
 public class GoogleCloudMessageService : SA_Singleton<GoogleCloudMessageService>
 {
-	public bool isRegistered { get; private set; }
-
 	public void RgisterDevice()
 	{
-		isRegistered = true;
 		Debug.Log("[GooglePlay] device registered for cloud messages");
 	}
 }

@@ -8,7 +8,7 @@ using UnityEngine;
 public class GP_SnapshotMeta
 {
 	public string Title, Description;
-	public long LastModifiedTimestamp, TotalPlayedTime;
+	public long LastModifiedTimestamp;
 }
 
 public class GP_Snapshot
@@ -62,7 +62,7 @@ public class GooglePlaySavedGamesManager : SA_Singleton<GooglePlaySavedGamesMana
 
 	public void CreateNewSnapshot(string name, string description, Texture2D coverImage, string data, long playedTime)
 	{
-		var s = new GP_Snapshot { stringData = data, meta = new GP_SnapshotMeta { Title = name, Description = description, LastModifiedTimestamp = DateTimeOffset.UtcNow.ToUnixTimeMilliseconds(), TotalPlayedTime = playedTime } };
+		var s = new GP_Snapshot { stringData = data, meta = new GP_SnapshotMeta { Title = name, Description = description, LastModifiedTimestamp = DateTimeOffset.UtcNow.ToUnixTimeMilliseconds() } };
 		bool ok = Write(s);
 		Debug.Log("[SavedGames] " + (ok ? "saved " : "could not save ") + name);
 		if (ActionGameSaveResult != null) ActionGameSaveResult(new GP_SpanshotLoadResult(ok, s));

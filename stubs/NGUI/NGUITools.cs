@@ -10,7 +10,6 @@ public static class NGUITools {
 			t.parent = parent.transform;
 			t.localPosition = Vector3.zero;
 			t.localScale = Vector3.one;
-			go.layer = parent.layer;
 		}
 		return go;
 	}

@@ -2,26 +2,17 @@
 using UnityEngine;
 
 public abstract class UITweener : MonoBehaviour {
-	public enum Style { Once, Loop, PingPong }
-	public Style style;
 	public float duration = 1f;
-	public float tweenFactor;
-	float dir = 1f;
+	float tweenFactor;
 
 	void Update() {
-		tweenFactor += dir * (duration > 0f ? Time.deltaTime / duration : 1f);
-		if (style == Style.Loop && tweenFactor > 1f) tweenFactor -= Mathf.Floor(tweenFactor);
-		else if (style == Style.PingPong && (tweenFactor > 1f || tweenFactor < 0f)) {
-			tweenFactor = tweenFactor > 1f ? 2f - tweenFactor : -tweenFactor;
-			dir = -dir;
-		}
-		tweenFactor = Mathf.Clamp01(tweenFactor);
+		tweenFactor = Mathf.Clamp01(tweenFactor + (duration > 0f ? Time.deltaTime / duration : 1f));
 		OnUpdate(tweenFactor);
-		if (style == Style.Once && tweenFactor >= 1f) enabled = false;
+		if (tweenFactor >= 1f) enabled = false;
 	}
 
-	public void ResetToBeginning() { tweenFactor = 0f; dir = 1f; OnUpdate(0f); }
-	public void PlayForward() { dir = 1f; enabled = true; }
+	public void ResetToBeginning() { tweenFactor = 0f; OnUpdate(0f); }
+	public void PlayForward() { enabled = true; }
 	protected abstract void OnUpdate(float f);
 }
 

@@ -3,7 +3,6 @@ using UnityEngine;
 
 public class UIWidget : MonoBehaviour {
 	public int depth;
-	public int width = 100, height = 100;
 	public Color color = Color.white;
 	public float alpha { get { return color.a; } set { Color c = color; c.a = value; color = c; } }
 	public UIDrawCall drawCall { get { UIPanel p = GetComponentInParent<UIPanel>(); return p != null ? p.drawCall : null; } }
@@ -15,17 +14,12 @@ public class UILabel : UIWidget {
 
 public class UISprite : UIWidget {
 	public string spriteName;
-	public bool isGray;
-	public void GrayScale(bool gray) { isGray = gray; }
+	public void GrayScale(bool gray) { }
 }
 
 public class UITexture : UIWidget {
 	public Texture mainTexture;
-	public void MakePixelPerfect() {
-		if (mainTexture == null) return;
-		width = mainTexture.width; height = mainTexture.height;
-		transform.localScale = Vector3.one;
-	}
+	public void MakePixelPerfect() { }
 }
 
 public class UIDrawCall {

@@ -7,12 +7,10 @@ using Newtonsoft.Json;
 namespace UnityEngine {
 	public class TextAsset : Object {
 		public string text { get; internal set; }
-		public byte[] bytes { get { return System.Text.Encoding.UTF8.GetBytes(text); } }
-		public TextAsset() { text = ""; }
 		public TextAsset(string text) { this.text = text; }
 		public override string ToString() { return text; }
 	}
-	public enum TextureFormat { Alpha8 = 1, RGB24 = 3, RGBA32 = 4, ARGB32 = 5 }
+	public enum TextureFormat { RGB24 = 3 }
 	public class Texture : Object {
 		public virtual int width { get; set; }
 		public virtual int height { get; set; }
@@ -25,8 +23,6 @@ namespace UnityEngine {
 	}
 	public class Material : Object {
 		public int renderQueue = 2000;
-		public Color color = Color.white;
-		public Texture mainTexture;
 	}
 
 	public static class Resources {
@@ -62,10 +58,8 @@ namespace UnityEngine {
 	}
 
 	public class Renderer : Component {
-		public bool enabled = true;
 		Material mat;
-		public Material material { get { return mat ?? (mat = new Material { name = name }); } set { mat = value; } }
-		public Material sharedMaterial { get { return material; } set { mat = value; } }
+		public Material material { get { return mat ?? (mat = new Material { name = name }); } }
 	}
 
 	public class Camera : Behaviour {
@@ -84,11 +78,7 @@ namespace UnityEngine {
 
 	public class ParticleSystem : Component {
 		public bool enableEmission = true;
-		public bool isPlaying { get; private set; }
 		public int particleCount { get { return 0; } }
-		public void Play() { isPlaying = true; }
-		public void Stop() { isPlaying = false; }
-		public void Clear() { }
 	}
 	public class ParticleEmitter : Component {
 		public bool emit = true;
@@ -100,7 +90,6 @@ namespace UnityEngine {
 		float t;
 		int next;
 		bool playing;
-		public bool isPlaying { get { return playing; } }
 		public void AddClipEvent(float time, string functionName, string stringParameter) {
 			events.Add((time, functionName, stringParameter));
 			events.Sort((a, b) => a.time.CompareTo(b.time));
@@ -130,15 +119,9 @@ namespace UnityEngine {
 				return prefs;
 			}
 		}
-		public static void SetInt(string key, int value) { P[key] = (long)value; }
-		public static void SetFloat(string key, float value) { P[key] = (double)value; }
 		public static void SetString(string key, string value) { P[key] = value; }
-		public static int GetInt(string key, int defaultValue = 0) { return P.TryGetValue(key, out object v) && v is long l ? (int)l : defaultValue; }
-		public static float GetFloat(string key, float defaultValue = 0f) { return P.TryGetValue(key, out object v) && v is double d ? (float)d : defaultValue; }
 		public static string GetString(string key, string defaultValue = "") { return P.TryGetValue(key, out object v) && v is string s ? s : defaultValue; }
 		public static bool HasKey(string key) { return P.ContainsKey(key); }
-		public static void DeleteKey(string key) { P.Remove(key); }
-		public static void DeleteAll() { P.Clear(); }
 		public static void Save() {
 			Directory.CreateDirectory(Application.persistentDataPath);
 			File.WriteAllText(File_, JsonConvert.SerializeObject(P, Formatting.Indented));

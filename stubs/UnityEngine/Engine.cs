@@ -29,17 +29,15 @@ namespace UnityEngine {
 	}
 	public sealed class Coroutine : YieldInstruction {
 		internal MonoBehaviour owner;
-		internal IEnumerator first;
 		internal Stack<IEnumerator> stack = new Stack<IEnumerator>();
 		internal object wait;
 		internal int frame;
 		internal float until;
 		internal bool done;
-		internal string invoke;
 	}
 
 	public static class Time {
-		public static float deltaTime, unscaledDeltaTime, time, unscaledTime, realtimeSinceStartup;
+		public static float deltaTime, unscaledDeltaTime, time, realtimeSinceStartup;
 		public static float timeScale = 1f;
 		public static int frameCount;
 	}
@@ -47,7 +45,6 @@ namespace UnityEngine {
 	public static class Input {
 		internal static HashSet<KeyCode> pressed = new HashSet<KeyCode>(), down = new HashSet<KeyCode>();
 		public static bool GetKeyDown(KeyCode key) { return down.Contains(key); }
-		public static bool GetKey(KeyCode key) { return down.Contains(key); }
 	}
 
 	static class Engine {
@@ -133,7 +130,7 @@ namespace UnityEngine {
 			} else o.destroyed = true;
 		}
 
-		internal static Object Clone(Object orig, Transform parent, bool stays) {
+		internal static Object Clone(Object orig) {
 			if (orig == null) throw new ArgumentException("The Object you want to instantiate is null.");
 			GameObject src = orig as GameObject ?? (orig as Component)?.go;
 			if (src == null) { Object o = orig.Copy(); o.destroyed = false; o.name = orig.name + "(Clone)"; return o; }
@@ -149,13 +146,13 @@ namespace UnityEngine {
 			}
 			var l = new List<GameObject>(); Tree(root, l);
 			foreach (GameObject x in l) x.hold = false;
-			if (parent != null) root.tr.SetParent(parent, stays); else Sync(root);
+			Sync(root);
 			return map[orig];
 		}
 		static GameObject CloneGo(GameObject s, Dictionary<Object, Object> map, List<(Component, Component)> pairs) {
-			var g = new GameObject(s.name, false, true) { active = s.active, layer = s.layer, tag = s.tag };
+			var g = new GameObject(s.name, false, true) { active = s.active };
 			map[s] = g; map[s.tr] = g.tr;
-			g.tr.localPosition = s.tr.localPosition; g.tr.localScale = s.tr.localScale; g.tr.localRotation = s.tr.localRotation;
+			g.tr.localPosition = s.tr.localPosition; g.tr.localScale = s.tr.localScale; g.tr.localEulerAngles = s.tr.localEulerAngles;
 			foreach (Component c in s.comps) {
 				if (c is Transform || c.destroyed) continue;
 				var n = (Component)Activator.CreateInstance(c.GetType(), true);
@@ -175,18 +172,14 @@ namespace UnityEngine {
 			return v;
 		}
 
-		internal static Coroutine StartRoutine(MonoBehaviour m, IEnumerator e, string invoke = null) {
+		internal static Coroutine StartRoutine(MonoBehaviour m, IEnumerator e) {
 			if (e == null) return null;
 			if (m.destroyed || !m.go.on) { Debug.LogError("Coroutine couldn't be started because the the game object '" + m.name + "' is inactive!"); return null; }
-			var c = new Coroutine { owner = m, first = e, invoke = invoke };
+			var c = new Coroutine { owner = m };
 			c.stack.Push(e);
 			routines.Add(c);
 			Advance(c);
 			return c;
-		}
-		internal static IEnumerator Invoker(MonoBehaviour m, string name, float t) {
-			yield return new WaitForSeconds(t);
-			Send(m, name);
 		}
 		static void Advance(Coroutine c) {
 			while (!c.done) {
@@ -222,10 +215,10 @@ namespace UnityEngine {
 			requests.Clear();
 			Time.frameCount++;
 			Time.unscaledDeltaTime = dt; Time.deltaTime = dt * Time.timeScale;
-			Time.time += Time.deltaTime; Time.unscaledTime += dt; Time.realtimeSinceStartup += dt;
+			Time.time += Time.deltaTime; Time.realtimeSinceStartup += dt;
 			Input.down = Input.pressed; Input.pressed = new HashSet<KeyCode>();
 			foreach (var d in later.ToArray()) if (Time.time >= d.t) { later.Remove(d); Destroy(d.o); }
-			foreach (AsyncOperation op in loads.ToArray()) if (op.allowSceneActivation) { loads.Remove(op); LoadScene(op); }
+			foreach (AsyncOperation op in loads.ToArray()) { loads.Remove(op); LoadScene(op); }
 			List<MonoBehaviour> ms = Live();
 			foreach (MonoBehaviour m in ms) if (Ok(m) && !m.started) { m.started = true; Send(m, "Start"); }
 			foreach (MonoBehaviour m in ms) if (Ok(m) && m.started) Send(m, "Update");
@@ -251,7 +244,7 @@ namespace UnityEngine {
 		internal static void Reset() {
 			foreach (GameObject g in objects) { g.destroyed = true; g.on = false; foreach (Component c in g.comps) c.destroyed = true; }
 			objects.Clear(); routines.Clear(); later.Clear(); scenes.Clear(); loads.Clear(); requests.Clear();
-			Time.deltaTime = Time.unscaledDeltaTime = Time.time = Time.unscaledTime = Time.realtimeSinceStartup = 0;
+			Time.deltaTime = Time.unscaledDeltaTime = Time.time = Time.realtimeSinceStartup = 0;
 			Time.timeScale = 1f; Time.frameCount = 0;
 			Input.pressed.Clear(); Input.down.Clear();
 			EngineHost.quitRequested = false;

@@ -9,16 +9,12 @@ namespace UnityEngine {
 	public class WWW : IDisposable {
 		static readonly HttpClient client = new HttpClient(new HttpClientHandler { UseProxy = false }) { Timeout = TimeSpan.FromSeconds(10) };
 		Task<HttpResponseMessage> task;
-		public string url { get; private set; }
 		public bool isDone { get; private set; }
 		public string error { get; private set; }
-		public byte[] bytes { get; private set; }
+		byte[] bytes;
 		public string text { get { return bytes == null ? "" : System.Text.Encoding.UTF8.GetString(bytes); } }
-		public float progress { get { return isDone ? 1f : 0f; } }
 		public WWW(string url) : this(url, null, null) { }
-		public WWW(string url, byte[] postData) : this(url, postData, null) { }
 		public WWW(string url, byte[] postData, Dictionary<string, string> headers) {
-			this.url = url;
 			if (!Uri.TryCreate(url, UriKind.Absolute, out Uri uri) || !Loopback(uri.Host)) { error = "no network"; isDone = true; return; }
 			var req = new HttpRequestMessage(postData != null ? HttpMethod.Post : HttpMethod.Get, uri);
 			if (postData != null) req.Content = new ByteArrayContent(postData);

@@ -5,11 +5,10 @@ using System.Globalization;
 using System.IO;
 
 namespace UnityEngine {
-	public enum RuntimePlatform { OSXEditor = 0, OSXPlayer = 1, WindowsPlayer = 2, WindowsEditor = 7, IPhonePlayer = 8, Android = 11, LinuxPlayer = 13, LinuxEditor = 16 }
-	public enum SystemLanguage { Arabic = 1, Chinese = 6, English = 10, French = 14, German = 15, Italian = 21, Japanese = 22, Korean = 23, Polish = 27, Portuguese = 28, Russian = 30, Spanish = 34, Thai = 36, Vietnamese = 39, ChineseSimplified = 40, ChineseTraditional = 41, Unknown = 42 }
-	public enum KeyCode { None = 0, Backspace = 8, Tab = 9, Return = 13, Escape = 27, Space = 32, Menu = 319 }
-	public enum TextAnchor { UpperLeft, UpperCenter, UpperRight, MiddleLeft, MiddleCenter, MiddleRight, LowerLeft, LowerCenter, LowerRight }
-	public enum SendMessageOptions { RequireReceiver, DontRequireReceiver }
+	public enum RuntimePlatform { OSXEditor = 0, WindowsEditor = 7, IPhonePlayer = 8, Android = 11 }
+	public enum SystemLanguage { Arabic = 1, English = 10, French = 14, German = 15, Italian = 21, Japanese = 22, Korean = 23, Polish = 27, Portuguese = 28, Russian = 30, Spanish = 34, Thai = 36, ChineseSimplified = 40, ChineseTraditional = 41, Unknown = 42 }
+	public enum KeyCode { None = 0, Escape = 27 }
+	public enum TextAnchor { UpperCenter = 1 }
 	[AttributeUsage(AttributeTargets.Class)] public sealed class ExecuteInEditModeAttribute : Attribute { }
 
 	public static class Application {
@@ -17,7 +16,6 @@ namespace UnityEngine {
 		internal static string dataDir = Path.Combine(AppContext.BaseDirectory, "PersistentData");
 		public static RuntimePlatform platform { get { return plat; } }
 		public static bool isEditor { get { return false; } }
-		public static bool isPlaying { get { return true; } }
 		public static int targetFrameRate = -1;
 		public static string persistentDataPath { get { return dataDir; } }
 		public static SystemLanguage systemLanguage {
@@ -30,7 +28,7 @@ namespace UnityEngine {
 		static readonly Dictionary<string, SystemLanguage> langs = new Dictionary<string, SystemLanguage> {
 			{ "ar", SystemLanguage.Arabic }, { "en", SystemLanguage.English }, { "fr", SystemLanguage.French }, { "de", SystemLanguage.German },
 			{ "it", SystemLanguage.Italian }, { "ja", SystemLanguage.Japanese }, { "ko", SystemLanguage.Korean }, { "pl", SystemLanguage.Polish },
-			{ "pt", SystemLanguage.Portuguese }, { "ru", SystemLanguage.Russian }, { "es", SystemLanguage.Spanish }, { "th", SystemLanguage.Thai }, { "vi", SystemLanguage.Vietnamese } };
+			{ "pt", SystemLanguage.Portuguese }, { "ru", SystemLanguage.Russian }, { "es", SystemLanguage.Spanish }, { "th", SystemLanguage.Thai } };
 		public static void OpenURL(string url) { Console.WriteLine("Application.OpenURL: " + url); }
 		public static void Quit() {
 			Console.WriteLine("Application.Quit");
@@ -39,11 +37,11 @@ namespace UnityEngine {
 		}
 	}
 
-	public static class SleepTimeout { public const int NeverSleep = -1, SystemSetting = -2; }
+	public static class SleepTimeout { public const int NeverSleep = -1; }
 	public static class Screen {
 		public static int width { get { return 720; } }
 		public static int height { get { return 1280; } }
-		public static int sleepTimeout = SleepTimeout.SystemSetting;
+		public static int sleepTimeout;
 	}
 	public static class Handheld { public static void Vibrate() { Console.WriteLine("Handheld.Vibrate"); } }
 

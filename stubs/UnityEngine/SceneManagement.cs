@@ -4,8 +4,6 @@ namespace UnityEngine {
 		internal string scene;
 		public bool isDone { get; internal set; }
 		public float progress { get; internal set; }
-		public bool allowSceneActivation = true;
-		public int priority;
 	}
 }
 
