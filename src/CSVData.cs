@@ -1,5 +1,6 @@
 using UnityEngine;
 using System.Collections.Generic;
+using System.Globalization;
 
 /// <summary>
 /// Static holder for the balance tables read from bundled CSV files; every lookup reads the static
@@ -260,14 +261,14 @@ public class CSVData : MonoBehaviour
     {
         int value = 0;
 
-        int.TryParse(obj.ToString(), out value);
+        int.TryParse(obj.ToString(), NumberStyles.Integer, CultureInfo.InvariantCulture, out value);
 
         // A genuine "0" also takes this branch, which is harmless because the float parse gives 0
         // again.
         if (value == 0)
         {
             float fvalue = 0;
-            if (float.TryParse(obj.ToString(), out fvalue))
+            if (float.TryParse(obj.ToString(), NumberStyles.Float, CultureInfo.InvariantCulture, out fvalue))
             {
                 value = (int)fvalue;
             }
@@ -279,14 +280,14 @@ public class CSVData : MonoBehaviour
     private static float ObjectToFloat(object obj)
     {
         float value = 0;
-        float.TryParse(obj.ToString(), out value);
+        float.TryParse(obj.ToString(), NumberStyles.Float, CultureInfo.InvariantCulture, out value);
         return value;
     }
 
     private static long ObjectToLong(object obj)
     {
         long value = 0;
-        long.TryParse(obj.ToString(), out value);
+        long.TryParse(obj.ToString(), NumberStyles.Integer, CultureInfo.InvariantCulture, out value);
         return value;
     }
 }

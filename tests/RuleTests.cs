@@ -1,3 +1,4 @@
+using System.Globalization;
 using System.IO;
 using UnityEngine;
 using Xunit;
@@ -18,7 +19,7 @@ namespace WK.Tests
 		}
 
 		[Fact]
-		public void CsvDataLoadsEveryTableFromItsFile()
+		public void CsvDataLoadsEveryTableFromItsFileWhateverTheMachinesNumberFormat()
 		{
 			Tables();
 			Assert.Equal(200, CSVData.GetListCount(CSVData.KEY.Chance));
@@ -28,7 +29,11 @@ namespace WK.Tests
 			Assert.Equal(12, CSVData.GetListCount(CSVData.KEY.Neck));
 			BossBase boss = CSVData.GetBossData(1);
 			Assert.Equal(new[] { 2000, 10, 10000 }, new[] { boss.HP, boss.Attack, boss.Reward });
-			Assert.Equal(97.5f, CSVData.GetChanceShieldData(2).Chance);
+			// A machine that writes decimals with a comma reads the tables' "97.5" as 97.5 too.
+			CultureInfo culture = CultureInfo.CurrentCulture;
+			CultureInfo.CurrentCulture = new CultureInfo("fr-FR");
+			try { Assert.Equal(97.5f, CSVData.GetChanceShieldData(2).Chance); }
+			finally { CultureInfo.CurrentCulture = culture; }
 		}
 
 		[Fact]
