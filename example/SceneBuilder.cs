@@ -96,8 +96,7 @@ namespace WK.Example
 				boss.anim_new_boss = boss.animEvent.gameObject.AddComponent<Animation>();
 				boss.anim_new_boss.AddClipEvent(0.5f, "OnAnimationEvent", "ChangeBoss");
 				boss.anim_new_boss.AddClipEvent(1.0f, "OnAnimationEvent", "ShowUI");
-				boss.goBoss = Child(boss.gameObject, "goBoss");
-				boss.btn_battle = Child(boss.goBoss, "btn_battle");
+				Under(boss, "goBoss", "btn_battle");
 			}
 			else if (added is PopupShop shop)
 			{
