@@ -205,9 +205,10 @@ namespace UnityEngine {
 			if (w is WWW x) return x.isDone;
 			return true;
 		}
+		static bool Running(Coroutine c) { return !c.done && !c.owner.destroyed && c.owner.go.on; }
 		static void RunRoutines(bool end) {
 			foreach (Coroutine c in routines.ToArray())
-				if (!c.done && !c.owner.destroyed && c.owner.go.on && Ready(c, end)) Advance(c);
+				if (Running(c) && Ready(c, end)) Advance(c);
 		}
 
 		internal static void Step(float dt) {
@@ -238,7 +239,7 @@ namespace UnityEngine {
 			else Debug.LogError("Scene '" + op.scene + "' couldn't be loaded because it has not been registered.");
 			op.progress = 1f; op.isDone = true;
 			// As in Unity, what waits on the load resumes after the new scene's Awake and OnEnable, before its Start.
-			foreach (Coroutine c in routines.ToArray()) if (c.wait == op && !c.done && !c.owner.destroyed && c.owner.go.on) Advance(c);
+			foreach (Coroutine c in routines.ToArray()) if (c.wait == op && Running(c)) Advance(c);
 		}
 
 		internal static void Reset() {
