@@ -98,10 +98,11 @@ public class GlobalOption : MonoBehaviour {
 		ChangeLocalize(selectLanguage);
 	}
 	void Awake() {
-		// A second instance keeps its fields but skips loading and language setup.
+		// A second instance is switched off, so its Update cannot replace the chosen language.
 		if(instance == null) {
 			instance = this;
 		} else {
+			enabled = false;
 			return;
 		}
 

@@ -316,8 +316,7 @@ public class KiwiAOS_GooglePlay : MonoBehaviour {
 
     private void ActionGameSaveResult(GP_SpanshotLoadResult result)
     {
-        // Both handlers are removed on any result or conflict, so repeated saves do not pile up
-        // subscriptions.
+        // Both handlers are removed on the result, so repeated saves do not pile up subscriptions.
         GooglePlaySavedGamesManager.ActionGameSaveResult -= ActionGameSaveResult;
         GooglePlaySavedGamesManager.ActionConflict -= ActionConflict;
 
@@ -328,7 +327,6 @@ public class KiwiAOS_GooglePlay : MonoBehaviour {
     private void ActionConflict(GP_SnapshotConflict result)
     {
         GooglePlaySavedGamesManager.ActionConflict -= ActionConflict;
-        GooglePlaySavedGamesManager.ActionGameSaveResult -= ActionGameSaveResult;
 
         GP_Snapshot s1 = result.Snapshot;
         GP_Snapshot s2 = result.ConflictingSnapshot;
@@ -340,8 +338,8 @@ public class KiwiAOS_GooglePlay : MonoBehaviour {
         if (s1.meta.LastModifiedTimestamp < s2.meta.LastModifiedTimestamp)
             ss = s2;
 
-        // A resolved conflict does not broadcast SaveGameResult, so the loading UI stays up unless
-        // another save result arrives.
+        // The resolved save's result still reaches ActionGameSaveResult, which hides the loading UI
+        // and broadcasts SaveGameResult.
         result.Resolve(ss);
     }
     #endregion

@@ -110,9 +110,6 @@ public class Kiwi_WWW : MonoBehaviour
 
         string jstr = JsonWriter.Serialize(jsonDic);
 
-        if (Request != null)
-            Request();
-
         StartCoroutine(IE_RequestData(jstr));
     }
     public System.Action<SP.RESPONSE> Response;
@@ -137,9 +134,8 @@ public class Kiwi_WWW : MonoBehaviour
 
         Dictionary<string, string> header = new Dictionary<string, string>();
         header["Content-Type"] = "text/json";
-        // The length counts string characters, which equals the UTF-8 byte count only for ASCII
-        // text.
-        header["Content-Length"] = data.Length.ToString();
+        // The length counts the UTF-8 bytes that are sent.
+        header["Content-Length"] = System.Text.Encoding.UTF8.GetByteCount(data).ToString();
 
         www = new WWW( serverUrl, System.Text.Encoding.UTF8.GetBytes(data), header );
 

@@ -83,7 +83,12 @@ public class NoticePopup : MonoBehaviour {
 	}
 
 	public NoticeInfo Open(NoticeInfo queue) {
-		return Open(queue.type, queue.msg);
+		// The caller's NoticeInfo is queued itself, so its yes and no functions run.
+		queueList.Add(queue);
+		if(isActive == false) {
+			Show();
+		}
+		return queue;
 	}
 
 	public NoticeInfo Open(NoticePopup.TYPE type, string msg) {

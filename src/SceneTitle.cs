@@ -71,6 +71,10 @@ public class SceneTitle : SceneBase
 
             if (!GooglePlayConnection.Instance.IsConnected)
             {
+                // A retry after a failure removes the earlier handlers first, so each result
+                // arrives once.
+                GooglePlayConnection.ActionConnectionResultReceived -= ActionConnectionResultReceived;
+                GooglePlayConnection.ActionPlayerConnected -= OnPlayerConnected;
                 GooglePlayConnection.ActionConnectionResultReceived += ActionConnectionResultReceived;
                 GooglePlayConnection.ActionPlayerConnected += OnPlayerConnected;
                 GooglePlayConnection.Instance.Connect();

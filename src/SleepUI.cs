@@ -27,11 +27,14 @@ public class SleepUI : MonoBehaviour
 			return;
 		}
 
+		// The timer runs only from PlayTimer until it finishes, so FinishAction fires once.
+		if(time <= 0)
+			return;
+
 		// Subtracts timeScale per frame with no delta time, so 0.5 runs out on the first frame at
 		// timeScale 1.
 		time -= Defines.timeScale;
 
-		// Finishing hides the UI, but Update keeps running.
 		if(time <= 0)
 		{
 			time = 0;

@@ -60,6 +60,10 @@ namespace WK.Tests
 				Assert.True(g.Shown("popupLangauge"));
 				g.Tap("popupLangauge/btn_korean");
 				Assert.False(g.Shown("popupLangauge"));
+				// A second GlobalOption leaves the chosen language alone.
+				new GameObject("GlobalOption").AddComponent<GlobalOption>();
+				g.Wait(0.1f);
+				Assert.Equal("Korean", Localization.language);
 				g.Tap("popupOption/btn_reset");
 				Assert.Equal("모든 게임 데이터를 초기화할까요? 되돌릴 수 없습니다.", g.Text("noticePopup/lb_text"));
 				g.Tap("noticePopup/buttonNo");

@@ -36,6 +36,10 @@ namespace WK.Tests
 				Assert.Equal(2, combo.combo);
 				Assert.InRange(top.time, time + 0.09f, time + 0.1f);
 
+				SleepUI sleep = g.Find<SleepUI>();
+				System.Action finish = sleep.FinishAction;
+				int finished = 0;
+				sleep.FinishAction = () => { finished++; finish(); };
 				g.Pick(ItemSeed.TYPE.SLEEP);
 				Assert.Equal(0, combo.combo);
 				Assert.True(g.Shown("sleepUI/goUI"));
@@ -43,6 +47,7 @@ namespace WK.Tests
 				Assert.Equal(30L, (long)top.score);
 				g.Wait(0.5f);
 				Assert.False(g.Shown("sleepUI/goUI"));
+				Assert.Equal(1, finished);
 				g.Pick(ItemSeed.TYPE.NORMAL);
 				Assert.Equal(40L, (long)top.score);
 

@@ -84,6 +84,11 @@ namespace WK.Tests
 			{
 				Game.User.power = 100;
 				Game.User.repairTime = 600;
+				// A notice opened with a prepared NoticeInfo runs its yes function.
+				bool yes = false;
+				KiwiManager.Instance.noticePopup.Open(new NoticeInfo { type = NoticePopup.TYPE.YesOrNo, msg = "Game_SaveQuit", YesFunction = () => yes = true });
+				g.Tap("noticePopup/buttonYes");
+				Assert.True(yes);
 				// A popup opened over another closes it, and the back key then closes the new one.
 				g.Tap("menuLobby/btn_option");
 				g.Tap("menuLobby/btn_shop");

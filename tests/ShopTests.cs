@@ -116,6 +116,12 @@ namespace WK.Tests
 				finally { owned.Clear(); }
 				Assert.False(u.is10x);
 				Assert.Equal(Localization.Get("Base_Purchase_Already"), g.Text("noticePopup/lb_text"));
+
+				// A request holding Korean text arrives whole.
+				Kiwi_WWW.Instance.userId = "플레이어";
+				SP.REQUEST.RequestTime();
+				Kiwi_WWW.Instance.RequestData();
+				g.WaitFor(() => g.host.server.requests.Exists(r => r.userId == "플레이어"));
 			}
 		}
 	}

@@ -1,4 +1,4 @@
-// Stand-in for Unity's engine (UnityEngine): WWW, a real HTTP request to loopback addresses only; any other host fails with "no network".
+// Stand-in for Unity's engine (UnityEngine): WWW, a real HTTP request with the caller's headers as given (Content-Length included), to loopback addresses only; any other host fails with "no network".
 using System;
 using System.Collections.Generic;
 using System.Net;
@@ -20,7 +20,6 @@ namespace UnityEngine {
 			if (postData != null) req.Content = new ByteArrayContent(postData);
 			if (headers != null)
 				foreach (var h in headers) {
-					if (h.Key.Equals("Content-Length", StringComparison.OrdinalIgnoreCase)) continue;
 					if (!req.Headers.TryAddWithoutValidation(h.Key, h.Value) && req.Content != null) {
 						req.Content.Headers.Remove(h.Key);
 						req.Content.Headers.TryAddWithoutValidation(h.Key, h.Value);
