@@ -72,8 +72,7 @@ public class EffectManager : MonoBehaviour{
 		go.transform.localPosition = Vector3.zero;
 		RenderQueueModifier render = go.AddMissingComponent<RenderQueueModifier>();
 		render.target = renderGO;
-		// Always uses front; the renderType argument is not applied.
-		render.type = RenderQueueModifier.renderType.front;
+		render.type = renderType;
 		return go;
 	}
 	

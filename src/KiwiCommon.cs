@@ -143,6 +143,7 @@ public class KiwiCommon : MonoBehaviour
         string caption = Defines.GetLocalization(Defines.CSV.Game_Title);
         string message = Defines.GetLocalization(Defines.CSV.Game_ShareText);
         UM_ShareUtility.ShareMedia(caption, message, tex);
+        Destroy(tex);
         
         KiwiManager.Instance.isTouch = true;
     }
