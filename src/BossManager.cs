@@ -41,8 +41,8 @@ public class BossManager : GameBase
 
         bossWeaponUI.Init();
 		bossWeaponUI.DieAction = this.DieWeapon;
-		// The weapon's HP pool is the player's ARMOR power, truncated to int.
-		bossWeaponUI.SetHPMax((int)UserData.Instance.GetPower(Defines.EQUIP_KIND.ARMOR));
+		// The weapon's HP pool is the player's ARMOR power.
+		bossWeaponUI.SetHPMax(UserData.Instance.GetPower(Defines.EQUIP_KIND.ARMOR));
 		
         EventManager.AddListener<APopup>(GameBase.EVENT.POPUP_CLOSED, ClosedPopup);
     }
@@ -116,7 +116,7 @@ public class BossManager : GameBase
             case ItemSeed.TYPE.NORMAL:
             case ItemSeed.TYPE.GEM:
                 {
-                    bossUI.AddDamage((int)UserData.Instance.power + power_beyond);
+                    bossUI.AddDamage(UserData.Instance.power + power_beyond);
                     bossUI.AddHitCount(1);
 					bossUI.TimerColorEffect();
                 }
@@ -125,7 +125,7 @@ public class BossManager : GameBase
                 {
                     // A critical doubles damage and counts as two hits, so it also costs two
                     // durability at save time.
-                    int power = ((int)UserData.Instance.power + power_beyond) * 2;
+                    int power = (UserData.Instance.power + power_beyond) * 2;
                     bossUI.AddDamage(power);
                     bossUI.AddHitCount(2);
 					bossUI.TimerColorEffect();
@@ -137,8 +137,8 @@ public class BossManager : GameBase
                 {
                     // Heals by the boots stat; the broadcast only drives the heal effect, AddHP
                     // changes the value.
-                    EventManager.Broadcast(HealUI.EVENT.MAKE_HEAL, (int)UserData.Instance.boots);
-                    bossWeaponUI.AddHP((int)UserData.Instance.boots);
+                    EventManager.Broadcast(HealUI.EVENT.MAKE_HEAL, UserData.Instance.boots);
+                    bossWeaponUI.AddHP(UserData.Instance.boots);
                 }
                 break;
         }

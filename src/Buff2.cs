@@ -23,8 +23,7 @@ public class Buff2 : MonoBehaviour
 
 	void UpdateBuff()
 	{
-		// The ring power is truncated to a whole percent for display.
-		int rate = (int)UserData.Instance.GetRingPower();
+		int rate = UserData.Instance.GetRingPower();
 
 		if(rate == 0)
 		{

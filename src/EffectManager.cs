@@ -40,7 +40,7 @@ public class EffectManager : MonoBehaviour{
 
 	GameObject Load(NAME name) {
 		string path = string.Format("Effect/{0}", name.ToString());
-		GameObject eff = Resources.Load<GameObject>(path) as GameObject;
+		GameObject eff = Resources.Load<GameObject>(path);
 		// A missing prefab makes this return null, and GetEffect then reads go.transform on null.
 		GameObject go = NGUITools.AddChild(gameObject, eff);
 		if(go == null) {

@@ -90,7 +90,7 @@ public class GameBase : MonoBehaviour
         power_beyond = UserData.Instance.power_beyond;
 
         // A bestscore of zero is taken as a first play, so the guide opens automatically.
-        if ((long)UserData.Instance.bestscore == 0)
+        if (UserData.Instance.bestscore == 0)
         {
 			OpenPopup(POPUP_LIST.GUIDE);
         }
@@ -157,7 +157,7 @@ public class GameBase : MonoBehaviour
     {
         if (feverTime > 0)
         {
-            comboUI.slder_fever.value = ((float)feverTime / feverTimeFull);
+            comboUI.slder_fever.value = feverTime / feverTimeFull;
             // When feverTime reaches zero StopFever runs once; the next frame hides the slider.
             feverTime -= Defines.timeScale;
 

@@ -287,7 +287,7 @@ public class GameItemManagerBase : MonoBehaviour
 	protected ItemSeed.TYPE NormalOrCritical()
 	{
 		// The helmet value is read as a percentage, so 25 gives CRITICAL on about 25 of 100 picks.
-		int criticalratio = (int)UserData.Instance.helmet;
+		int criticalratio = UserData.Instance.helmet;
 		
 		if(Random.Range(0, 100) < criticalratio)
 		{

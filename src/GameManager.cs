@@ -18,8 +18,7 @@ public class GameManager : GameBase
 		
 		Defines.PlayMusic("BGM");
 
-		// Cast to int, so a fractional reward rate is truncated, e.g. 1.5 becomes 1.
-		gem_rate = (int)UserData.Instance.reward_rate;
+		gem_rate = UserData.Instance.reward_rate;
 		
 		if(topUI != null)
 			topUI.TimeOut = TimeOut;
@@ -146,7 +145,7 @@ public class GameManager : GameBase
 		long coin = topUI.score;
 		// Ring power is a percentage bonus on score: score 1000 with ring 20 gives 1000 + 200 =
 		// 1200 coins, before gem_rate.
-		float itemPower = (int)UserData.Instance.GetRingPower();
+		float itemPower = UserData.Instance.GetRingPower();
 		float oneP = itemPower / 100f;
 
 		double addCoin = oneP * topUI.score;

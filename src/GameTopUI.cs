@@ -71,7 +71,7 @@ public class GameTopUI : MonoBehaviour
 		AddTime(-GetTimerSpeed());
 
 		//DPS
-		int countSpeed = GetTimeSecondCount() * (int)UserData.Instance.power;
+		int countSpeed = GetTimeSecondCount() * UserData.Instance.power;
 		SetSpeed(countSpeed);
 
 		//최고DPS

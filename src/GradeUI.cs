@@ -16,7 +16,7 @@ public class GradeUI : MonoBehaviour
 
 		int grade = UserData.Instance.GetGrade();
 		icon_grade.spriteName = string.Format("ico_grade_{0}",grade);
-		lb_combo.text = Defines.ReplacePrice((int)UserData.Instance.bestcombo);
+		lb_combo.text = Defines.ReplacePrice(UserData.Instance.bestcombo);
 
 		// Bronze (below 6), Silver (6 to 10) and Gold (11 or more) each get their own colour.
 		if(grade<6)

@@ -372,17 +372,17 @@ public class KiwiAOS_GooglePlay : MonoBehaviour {
         }
 
         // Scores are submitted just before the board opens, so it shows the current values.
-        UpdateScore(leaderboard_score, (long)UserData.Instance.bestscore);
-        UpdateScore(leaderboard_combo, (int)UserData.Instance.bestcombo);
+        UpdateScore(leaderboard_score, UserData.Instance.bestscore);
+        UpdateScore(leaderboard_combo, UserData.Instance.bestcombo);
         // Leaderboard values are summed as int, so totals past int.MaxValue wrap around before
         // being widened to long.
-        UpdateScore(leaderboard_power, (int)UserData.Instance.power + UserData.Instance.power_beyond);
-        UpdateScore(leaderboard_stage, (int)UserData.Instance.boss_stage);
-        UpdateScore(leaderboard_dps, (int)UserData.Instance.bestdps);
+        UpdateScore(leaderboard_power, UserData.Instance.power + UserData.Instance.power_beyond);
+        UpdateScore(leaderboard_stage, UserData.Instance.boss_stage);
+        UpdateScore(leaderboard_dps, UserData.Instance.bestdps);
 
-        int equipment = (int)UserData.Instance.power + UserData.Instance.power_beyond
-                            + (int)UserData.Instance.armor + (int)UserData.Instance.helmet
-                            + (int)UserData.Instance.shield + (int)UserData.Instance.boots;
+        int equipment = UserData.Instance.power + UserData.Instance.power_beyond
+                            + UserData.Instance.armor + UserData.Instance.helmet
+                            + UserData.Instance.shield + UserData.Instance.boots;
         UpdateScore(leaderboard_equipment, equipment);
 
         GooglePlayManager.Instance.ShowLeaderBoardsUI();

@@ -233,11 +233,11 @@ public class KiwiCommon : MonoBehaviour
                 message = Defines.GetLocalization(Defines.CSV.Game_Repair_Complete);
                 // The remaining time is cut to whole seconds; a fraction such as 9.7 becomes 9 and
                 // is then skipped.
-                time = (int)(float)UserData.Instance.repairTime;
+                time = (int)UserData.Instance.repairTime;
                 break;
             case NotificationKind.Recovery_Complete:
                 message = Defines.GetLocalization(Defines.CSV.Game_Recovery_Complete);
-                time = (int)(float)UserData.Instance.recoveryTime;
+                time = (int)UserData.Instance.recoveryTime;
                 break;
         }
 

@@ -120,19 +120,19 @@ public class LobbyManager : MonoBehaviour
 
         // Interstitial only for non-buyers past 1000 best score, and then on about one lobby visit
         // in ten (Random.Range with int bounds excludes 10).
-        if (!UserData.Instance.isPurchase && (long)UserData.Instance.bestscore > 1000 && Random.Range(0, 10) == 0)
+        if (!UserData.Instance.isPurchase && UserData.Instance.bestscore > 1000 && Random.Range(0, 10) == 0)
         {
             EventManager.Broadcast(KiwiCommon.EVENT.ShowInterstisialsBanner);
         }
 
         // Returns to whichever menu was open before the scene was left.
-        OpenMenu((MENU_LIST)UserData.Instance.lastMenu);
+        OpenMenu(UserData.Instance.lastMenu);
 
         // Grade-up popup only shows on the lobby menu; combo_grade is updated first so it appears
         // once per grade change.
-        if ((MENU_LIST)UserData.Instance.lastMenu == MENU_LIST.LOBBY && UserData.Instance.GetGrade() != (int)UserData.Instance.combo_grade)
+        if (UserData.Instance.lastMenu == MENU_LIST.LOBBY && UserData.Instance.GetGrade() != UserData.Instance.combo_grade)
         {
-            UserData.Instance.combo_grade = (int)UserData.Instance.GetGrade();
+            UserData.Instance.combo_grade = UserData.Instance.GetGrade();
             OpenPopup(POPUP_LIST.GRADE_UP);
         }
     }
@@ -241,7 +241,7 @@ public class LobbyManager : MonoBehaviour
                     // goes back to boss rather than the lobby.
                     if (menuEquipment.gameObject.activeInHierarchy)
                     {
-                        OpenMenu((MENU_LIST)UserData.Instance.lastMenu);
+                        OpenMenu(UserData.Instance.lastMenu);
                     }
                     else
                     {

@@ -122,7 +122,7 @@ public class LobbyMenu : MonoBehaviour
         {
             Defines.PlaySFX("Click");
             // Boss and equipment menus stay locked until the weapon power level reaches 100.
-            if ((int)UserData.Instance.power < 100)
+            if (UserData.Instance.power < 100)
             {
                 Defines.Popup(NoticePopup.TYPE.Confirm, Defines.CSVFormat(Defines.CSV.Game_Lock_100));
                 return;
@@ -132,7 +132,7 @@ public class LobbyMenu : MonoBehaviour
         else if (go == btn_equipment)
         {
             Defines.PlaySFX("Click");
-            if ((int)UserData.Instance.power < 100)
+            if (UserData.Instance.power < 100)
             {
                 Defines.Popup(NoticePopup.TYPE.Confirm, Defines.CSVFormat(Defines.CSV.Game_Lock_100));
                 return;

@@ -18,7 +18,7 @@ public class LobbyTopUI : MonoBehaviour
 	{
 		EventManager.AddListener(EVENT.COIN, UpdateCoin);
 		// Starting from coinOld lets the counter animate changes made while this bar was absent.
-		coinN.holdvalue = (long)UserData.Instance.coinOld;
+		coinN.holdvalue = UserData.Instance.coinOld;
 
 		UpdateCoin();
 	}

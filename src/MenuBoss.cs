@@ -41,7 +41,7 @@ public class MenuBoss : MonoBehaviour {
         switch (result)
         {
             case "ChangeBoss":
-                UpdateBoss((int)UserData.Instance.boss_stage);
+                UpdateBoss(UserData.Instance.boss_stage);
                 break;
 
             case "ShowUI":
@@ -61,7 +61,7 @@ public class MenuBoss : MonoBehaviour {
 
         // A stage past the last row of the boss table means every boss is beaten, so the ending
         // panel replaces the boss view.
-        if ((int)UserData.Instance.boss_stage > CSVData.GetListCount(CSVData.KEY.Boss))
+        if (UserData.Instance.boss_stage > CSVData.GetListCount(CSVData.KEY.Boss))
         {
             goEnding.SetActive(true);
             goBoss.SetActive(false);
@@ -74,9 +74,9 @@ public class MenuBoss : MonoBehaviour {
 
         // The old boss is shown first; the animation event ChangeBoss swaps to the new stage and
         // ShowUI records it as seen and brings back the buttons.
-        if ((int)UserData.Instance.boss_stage_old != (int)UserData.Instance.boss_stage)
+        if (UserData.Instance.boss_stage_old != UserData.Instance.boss_stage)
         {
-            UpdateBoss((int)UserData.Instance.boss_stage_old);
+            UpdateBoss(UserData.Instance.boss_stage_old);
             // Opens the locked blank popup, which holds back-key closes until ShowUI sends its
             // CLOSE event.
             EventManager.Broadcast<LobbyManager.POPUP_LIST>(LobbyManager.EVENT.POPUP_OPEN, LobbyManager.POPUP_LIST.BLANK);
@@ -87,7 +87,7 @@ public class MenuBoss : MonoBehaviour {
         }
         else
         {
-            UpdateBoss((int)UserData.Instance.boss_stage);
+            UpdateBoss(UserData.Instance.boss_stage);
         }
 	}
 

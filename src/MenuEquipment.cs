@@ -107,15 +107,15 @@ public class MenuEquipment : MonoBehaviour
     {
 		// Score adds power_beyond to the plain level sum, e.g. levels 5, 3, 2, 4, 1 with
 		// power_beyond 10 give 25.
-		var score = (int)UserData.Instance.power + UserData.Instance.power_beyond + (int)UserData.Instance.helmet + (int)UserData.Instance.shield + (int)UserData.Instance.armor + (int)UserData.Instance.boots;
+		var score = UserData.Instance.power + UserData.Instance.power_beyond + UserData.Instance.helmet + UserData.Instance.shield + UserData.Instance.armor + UserData.Instance.boots;
 		lb_score.text = string.Format ("{0}", score);
 
-        UpdateEquipment(Defines.EQUIP_KIND.HELMET, (int)UserData.Instance.helmet);
-        UpdateEquipment(Defines.EQUIP_KIND.SHIELD, (int)UserData.Instance.shield);
-        UpdateEquipment(Defines.EQUIP_KIND.ARMOR, (int)UserData.Instance.armor);
+        UpdateEquipment(Defines.EQUIP_KIND.HELMET, UserData.Instance.helmet);
+        UpdateEquipment(Defines.EQUIP_KIND.SHIELD, UserData.Instance.shield);
+        UpdateEquipment(Defines.EQUIP_KIND.ARMOR, UserData.Instance.armor);
         // The weapon level is stored as power.
-        UpdateEquipment(Defines.EQUIP_KIND.WEAPON, (int)UserData.Instance.power);
-		UpdateEquipment(Defines.EQUIP_KIND.BOOTS, (int)UserData.Instance.boots);
+        UpdateEquipment(Defines.EQUIP_KIND.WEAPON, UserData.Instance.power);
+		UpdateEquipment(Defines.EQUIP_KIND.BOOTS, UserData.Instance.boots);
     }
 
     public void UpdateEquipment(Defines.EQUIP_KIND kind, int power)

@@ -47,7 +47,7 @@ public class PopupGradeUp : APopup {
         int grade = UserData.Instance.GetGrade();
         icon_grade.spriteName = string.Format("ico_grade_{0}", grade);
 
-        lb_combo.text = Defines.ReplacePrice((int)UserData.Instance.bestcombo);
+        lb_combo.text = Defines.ReplacePrice(UserData.Instance.bestcombo);
 
         string value = string.Empty;
         int count = 1;

@@ -129,8 +129,7 @@ public class PopupTreasure : APopup
 			return;
 
 			RingBase csv = CSVData.GetRingData(selectRingData.ID);
-			// Coin is cast to long before comparing with the int price from the CSV row.
-			if((long)UserData.Instance.coin < csv.price)
+			if(UserData.Instance.coin < csv.price)
 			{
 				Defines.PlaySFX ("Click");
 				return;
@@ -161,7 +160,7 @@ public class PopupTreasure : APopup
 			return;
 			
 			NeckBase csv = CSVData.GetNeckData(selectNeckData.ID);
-			if((long)UserData.Instance.coin < csv.price)
+			if(UserData.Instance.coin < csv.price)
 			{
 				Defines.PlaySFX ("Click");
 				return;

@@ -85,7 +85,7 @@ public class PopupUgradeEquipmentResult : APopup
 		float chance = UserData.Instance.GetUpgradeChance(currentKind);
 		string chance_text = Defines.GetLocalization (Defines.CSV.Game_UpgradePopup_Chance);
 		lb_chance.text = string.Format("{0} : {1:F3}%",chance_text, chance);
-		lb_gem.text = Defines.ReplacePrice((float)(long)UserData.Instance.coin);
+		lb_gem.text = Defines.ReplacePrice(UserData.Instance.coin);
 
 		goSuccess.SetActive(false);
 		goFail.SetActive(false);
@@ -192,19 +192,19 @@ public class PopupUgradeEquipmentResult : APopup
 		if(currentKind == Defines.EQUIP_KIND.WEAPON)
 		{
 			// Every power threshold reached is reported, not just the newly crossed one.
-			if((int)UserData.Instance.power >= 20)
+			if(UserData.Instance.power >= 20)
 				EventManager.Broadcast<KiwiCommon.ACHIEVEMENT_KIND>(KiwiCommon.EVENT.UpdateAchievements, KiwiCommon.ACHIEVEMENT_KIND.UPGRADE_20);
 			
-			if((int)UserData.Instance.power >= 40)
+			if(UserData.Instance.power >= 40)
 				EventManager.Broadcast<KiwiCommon.ACHIEVEMENT_KIND>(KiwiCommon.EVENT.UpdateAchievements, KiwiCommon.ACHIEVEMENT_KIND.UPGRADE_40);
 			
-			if((int)UserData.Instance.power >= 60)
+			if(UserData.Instance.power >= 60)
 				EventManager.Broadcast<KiwiCommon.ACHIEVEMENT_KIND>(KiwiCommon.EVENT.UpdateAchievements, KiwiCommon.ACHIEVEMENT_KIND.UPGRADE_60);
 			
-			if((int)UserData.Instance.power >= 80)
+			if(UserData.Instance.power >= 80)
 				EventManager.Broadcast<KiwiCommon.ACHIEVEMENT_KIND>(KiwiCommon.EVENT.UpdateAchievements, KiwiCommon.ACHIEVEMENT_KIND.UPGRADE_80);
 			
-			if((int)UserData.Instance.power >= 100)
+			if(UserData.Instance.power >= 100)
 				EventManager.Broadcast<KiwiCommon.ACHIEVEMENT_KIND>(KiwiCommon.EVENT.UpdateAchievements, KiwiCommon.ACHIEVEMENT_KIND.UPGRADE_100);
 		}
 	}

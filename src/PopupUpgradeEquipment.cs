@@ -90,12 +90,12 @@ public class PopupUpgradeEquipment : APopup
 			goToggle.gameObject.SetActive(true);
 		}
 
-		lb_gem.text = Defines.ReplacePrice((float)(long)UserData.Instance.coin);
+		lb_gem.text = Defines.ReplacePrice(UserData.Instance.coin);
 		
 		float chance = UserData.Instance.GetUpgradeChance(currentKind);
 		string chance_text = Defines.GetLocalization (Defines.CSV.Game_UpgradePopup_Chance);
 		lb_chance.text = string.Format("{0} : {1:F3}%",chance_text, chance);
-		lb_price.text = Defines.ReplacePrice((int)UserData.Instance.GetUpgradePrice(currentKind));
+		lb_price.text = Defines.ReplacePrice(UserData.Instance.GetUpgradePrice(currentKind));
 		UserData.Instance.LoadEquipment(currentKind, tex_equipment,lb_power);
 
 		// Opening with auto-upgrade on immediately buys another attempt while coin and level allow
@@ -143,7 +143,7 @@ public class PopupUpgradeEquipment : APopup
 		if(!CheckUpgrade()) return;
 
 		// Coin is paid here, before the result is rolled in the other popup.
-		UserData.Instance.coin -= (int)UserData.Instance.GetUpgradePrice(currentKind);
+		UserData.Instance.coin -= UserData.Instance.GetUpgradePrice(currentKind);
 		EventManager.Broadcast(LobbyTopUI.EVENT.COIN);
 
 		// Must be set before ClosePopup so auto-upgrade survives the handoff.
@@ -158,7 +158,7 @@ public class PopupUpgradeEquipment : APopup
 
 		if(CheckUpgradeMax()) return false;
 
-		if(UserData.Instance.coin < (int)UserData.Instance.GetUpgradePrice(currentKind)) 
+		if(UserData.Instance.coin < UserData.Instance.GetUpgradePrice(currentKind)) 
 			return false;
 		return true;
 	}
@@ -171,19 +171,19 @@ public class PopupUpgradeEquipment : APopup
 		switch(currentKind)
 		{
 		case Defines.EQUIP_KIND.HELMET: // 투구
-			if((int)UserData.Instance.helmet >= (int)UserData.Instance.GetMaxPower(currentKind)) return true;
+			if(UserData.Instance.helmet >= UserData.Instance.GetMaxPower(currentKind)) return true;
 			break;
 		case Defines.EQUIP_KIND.SHIELD: // 방패
-			if((int)UserData.Instance.shield >= (int)UserData.Instance.GetMaxPower(currentKind)) return true;
+			if(UserData.Instance.shield >= UserData.Instance.GetMaxPower(currentKind)) return true;
 			break;
 		case Defines.EQUIP_KIND.ARMOR: // 갑옷
-			if((int)UserData.Instance.armor >= (int)UserData.Instance.GetMaxPower(currentKind)) return true;
+			if(UserData.Instance.armor >= UserData.Instance.GetMaxPower(currentKind)) return true;
 			break;
 		case Defines.EQUIP_KIND.WEAPON: // 무기 
-			if((int)UserData.Instance.power >= (int)UserData.Instance.GetMaxPower(currentKind)) return true;
+			if(UserData.Instance.power >= UserData.Instance.GetMaxPower(currentKind)) return true;
 			break;
 		case Defines.EQUIP_KIND.BOOTS: // 신발
-			if((int)UserData.Instance.boots >= (int)UserData.Instance.GetMaxPower(currentKind)) return true;
+			if(UserData.Instance.boots >= UserData.Instance.GetMaxPower(currentKind)) return true;
 			break;
 		}
 

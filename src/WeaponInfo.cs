@@ -38,18 +38,18 @@ public class WeaponInfo : MonoBehaviour
 
     private void UpdateBestScore()
     {
-        scoreN.holdvalue = (long)UserData.Instance.bestscoreOld;
-        scoreN.value = (long)UserData.Instance.bestscore;
+        scoreN.holdvalue = UserData.Instance.bestscoreOld;
+        scoreN.value = UserData.Instance.bestscore;
 
         // The punch, the sound and the review prompt run only on the first show after a new best;
         // setting old to current below stops them repeating.
-        if ((long)UserData.Instance.bestscoreOld != (long)UserData.Instance.bestscore)
+        if (UserData.Instance.bestscoreOld != UserData.Instance.bestscore)
         {
             Defines.PlaySFX("BestScore");
             scoreN.transform.DOPunchScale(VectorUtil.scale2D(1.01f), 0.5f, 1, 0.1f);
             // isReview is set before the popup opens, so the review prompt is offered once,
             // whether the player accepts or not.
-            if ((long)UserData.Instance.bestscore >= 1000 && UserData.Instance.isReview == false)
+            if (UserData.Instance.bestscore >= 1000 && UserData.Instance.isReview == false)
             {
                 UserData.Instance.isReview = true;
                 NoticeInfo popup = Defines.Popup(NoticePopup.TYPE.YesOrNo, Defines.CSVFormat(Defines.CSV.Game_ReviewPopup));
