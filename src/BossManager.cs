@@ -303,9 +303,9 @@ public class BossManager : GameBase
         // locked before it is added.
         if (!obj.isOverlap)
         {
-            List<APopup> list = OpenPopupList.FindAll(delegate (APopup APopup)
+            List<APopup> list = OpenPopupList.FindAll(delegate (APopup other)
             {
-                return !APopup.isOverlap && !APopup.isLock;
+                return !other.isOverlap && !other.isLock;
             });
             if (list != null)
             {

@@ -61,8 +61,8 @@ public class EffectManager : MonoBehaviour{
 
 		// Matches by name substring, so a name that contains another's name can reuse that
 		// effect's pooled object.
-		GameObject go = pool.Find(delegate(GameObject GameObject) {
-			return !GameObject.activeInHierarchy && GameObject.name.IndexOf(name.ToString()) != -1;
+		GameObject go = pool.Find(delegate(GameObject pooled) {
+			return !pooled.activeInHierarchy && pooled.name.IndexOf(name.ToString()) != -1;
 		});
 
 		if(go == null) {

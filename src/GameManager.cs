@@ -268,7 +268,7 @@ public class GameManager : GameBase
 		// locked.
 		if(openPopup.isOverlap == false)
 		{
-			List<APopup> closeList = OpenPopupList.FindAll(delegate (APopup APopup){ return APopup.isOverlap == false && APopup.isLock == false;});
+			List<APopup> closeList = OpenPopupList.FindAll(delegate (APopup other){ return other.isOverlap == false && other.isLock == false;});
 			if(closeList != null)
 			{
 				for(int i = 0; i < closeList.Count; i++)

@@ -105,8 +105,8 @@ public class KiwiAOS_Purchase : MonoBehaviour
         if (data == null || data.RESPONSE_PURCHASE == null)
             return;
 
-        StoreBase store = UserData.Instance.storeBaseList.Find(delegate (StoreBase StoreBase) {
-            return StoreBase.Android_ID == purchase.SKU;
+        StoreBase store = UserData.Instance.storeBaseList.Find(delegate (StoreBase item) {
+            return item.Android_ID == purchase.SKU;
         });
         if (store == null)
             return;

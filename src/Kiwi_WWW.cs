@@ -51,8 +51,8 @@ public class Kiwi_WWW : MonoBehaviour
 
         Defines.buildLevel = this.buildLevel;
 
-        ServerInfo info = serverList.Find(delegate (ServerInfo ServerInfo) {
-            return ServerInfo.server == server && ServerInfo.osType == osType;
+        ServerInfo info = serverList.Find(delegate (ServerInfo entry) {
+            return entry.server == server && entry.osType == osType;
         });
         if (info == null)
             return;

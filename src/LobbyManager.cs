@@ -348,7 +348,7 @@ public class LobbyManager : MonoBehaviour
         // and they leave OpenPopupList.
         if (!sel.isOverlap)
         {
-            var findList = OpenPopupList.FindAll (APopup => APopup.isOverlap == false && APopup.isLock == false);
+            var findList = OpenPopupList.FindAll (other => other.isOverlap == false && other.isLock == false);
             if (findList != null)
             {
                 for (int i = 0; i < findList.Count; i++)

@@ -30,9 +30,9 @@ public class PopupShop : APopup {
         {
             StoreBase item = UserData.Instance.storeBaseList.Find
                                    (
-                                    delegate(StoreBase StoreBase) 
+                                    delegate(StoreBase store) 
                                     { 
-                                        return StoreBase.ID == itemList[index].itemNo;
+                                        return store.ID == itemList[index].itemNo;
                                     }
                                    );
 
@@ -136,7 +136,7 @@ public class PopupShop : APopup {
             case 7:
             {
                 StoreBase store = UserData.Instance.storeBaseList.Find(
-                    delegate(StoreBase StoreBase) { return StoreBase.ID == itemNo; });
+                    delegate(StoreBase item) { return item.ID == itemNo; });
                 
                 EventManager.Broadcast(KiwiCommon.EVENT.PurchaseItem, store);
             }; break;
@@ -152,7 +152,7 @@ public class PopupShop : APopup {
         {
             Defines.PlaySFX("Buff");
             StoreBase store = UserData.Instance.storeBaseList.Find(
-                    delegate(StoreBase StoreBase) { return StoreBase.ID == 1; });
+                    delegate(StoreBase item) { return item.ID == 1; });
 
             UserData.Instance.reward_time = store.time;
             UserData.Instance.reward_rate = store.rate;

@@ -231,7 +231,7 @@ public class PopupTreasure : APopup
 			{
 				// Slot i maps to item ID i+1, so the UI order must match ID order starting at 1.
 				int listNo = i+1;
-				RingData data = UserData.Instance.ringList.Find((RingData RingData) => RingData.ID == listNo);
+				RingData data = UserData.Instance.ringList.Find((RingData ring) => ring.ID == listNo);
 				
 				ringList[i].SetItem(data);
 				
@@ -257,7 +257,7 @@ public class PopupTreasure : APopup
 			for(int i=0;i<neckList.Count;i++)
 			{
 				int listNo = i+1;
-				NeckData data = UserData.Instance.neckList.Find((NeckData NeckData) => NeckData.ID == listNo);
+				NeckData data = UserData.Instance.neckList.Find((NeckData neck) => neck.ID == listNo);
 				
 				neckList[i].SetItem(data);
 				

@@ -165,7 +165,7 @@ public class SaveData
         for (int i = 0; i < count; ++i)
         {
             // IDs are assumed to run 1..count, matching the table row keys.
-            RingData ringData = from.Find(RingData => RingData.ID == i + 1);
+            RingData ringData = from.Find(ring => ring.ID == i + 1);
 
             if (ringData == null)
             {
@@ -190,7 +190,7 @@ public class SaveData
 
         for (int i = 0; i < count; ++i)
         {
-            NeckData neckData = from.Find(NeckData => NeckData.ID == i + 1);
+            NeckData neckData = from.Find(neck => neck.ID == i + 1);
 
             if (neckData == null)
             {
