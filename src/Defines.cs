@@ -284,7 +284,6 @@ public class Defines {
 	}
 
 	public static string CSVFormat(CSV csv) {
-		CSV temp = csv;
 		return csv.ToString();
 	}
 	#endregion

@@ -118,17 +118,14 @@ public class GameItemManagerBase : MonoBehaviour
 			GameItem item2 = list2[i].GetComponent<GameItem>();
 			item2.SetDepth(10 - i);
 
-			GameItem item3 = list2[i].GetComponent<GameItem>();
-			item3.SetDepth(10 - i);
-
 			if(i == 0)
 			{
-				Move(item3, new Vector3(130, 100 * i, 0));
+				Move(item2, new Vector3(130, 100 * i, 0));
 				list2[i].transform.DOScale(VectorUtil.scale2D(1.5f), 0.2f);
 			}
 			else
 			{
-				Move(item3, new Vector3(180, 100 * i, 0));
+				Move(item2, new Vector3(180, 100 * i, 0));
 				list2[i].transform.localScale = VectorUtil.scale2D(1f);
 			}
 		}

@@ -64,7 +64,7 @@ public class WeaponInfo : MonoBehaviour
         // Saves before leaving the app for the store page, so progress and the isReview flag are
         // kept even if the game is closed there.
         UserData.Instance.Save(true);
-        Application.OpenURL("market://details?id=me.dalralia.WK");
+        Application.OpenURL(Defines.storeURL);
     }
 
     private void UpdateDurability()
@@ -92,35 +92,35 @@ public class WeaponInfo : MonoBehaviour
 
     private void UpdateSlider()
     {
-        float v1 = UserData.Instance.durability / (float)UserData.Instance.GetDurabilityMax();
+        float rate = UserData.Instance.durability / (float)UserData.Instance.GetDurabilityMax();
 
         // Once the bar has caught up, old equals current and the bar is set directly with no
         // animation.
         if (UserData.Instance.durability == UserData.Instance.durabilityOld)
         {
-            slider_durability.value = v1;
+            slider_durability.value = rate;
             return;
         }
 
-        float v2 = (float)UserData.Instance.durabilityOld / (float)UserData.Instance.GetDurabilityMax();
+        float rateOld = (float)UserData.Instance.durabilityOld / (float)UserData.Instance.GetDurabilityMax();
 
-        if (v1 > v2)
+        if (rate > rateOld)
         {
             // Moves half the bar per unit of timeScale each frame and snaps to the target when
             // passing it; reaching it copies current into old, which ends the animation.
             slider_durability.value += (Defines.timeScale * 0.5f);
-            if (slider_durability.value >= v1)
+            if (slider_durability.value >= rate)
             {
-                slider_durability.value = v1;
+                slider_durability.value = rate;
                 UserData.Instance.durabilityOld = UserData.Instance.durability;
             }
         }
         else
         {
             slider_durability.value -= (Defines.timeScale * 0.5f);
-            if (slider_durability.value <= v1)
+            if (slider_durability.value <= rate)
             {
-                slider_durability.value = v1;
+                slider_durability.value = rate;
                 UserData.Instance.durabilityOld = UserData.Instance.durability;
             }
         }
