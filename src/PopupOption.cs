@@ -100,7 +100,7 @@ public class PopupOption : APopup {
         }
         else if (go == btn_official)
         {
-            Application.OpenURL("https://www.facebook.com/dalralia.WK/");
+            Application.OpenURL(Defines.facebookURL);
         }
         else if (go == btn_moregame)
         {
