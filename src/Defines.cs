@@ -132,7 +132,7 @@ public class Defines {
 			// equal to the epoch ticks plus 9 hours.
 			long utcTicks = new DateTime(1970, 1, 1, 9, 0, 0, 0).Ticks;
 			long totalTicks = ts.Ticks + utcTicks;
-			return ts = TimeSpan.FromTicks(totalTicks);
+			return TimeSpan.FromTicks(totalTicks);
 	 }
 	
 

@@ -23,44 +23,44 @@ public class GameItemManager : GameItemManagerBase
         // Drawn once per seed: a 1 in 50 chance the hazard side is POISON instead of SLEEP.
         int rate = Random.Range(0, 50);
 
-        ItemSeed re = new ItemSeed();
+        ItemSeed seed = new ItemSeed();
 
 		if(isFever)
 		{
-			re.type1 = ItemSeed.TYPE.GEM;
-			re.type2 = ItemSeed.TYPE.GEM;
+			seed.type1 = ItemSeed.TYPE.GEM;
+			seed.type2 = ItemSeed.TYPE.GEM;
 		}
 		else
 		{
 	        // Each pair has one good item and one hazard, side chosen at random.
 	        if (Random.Range(0, 2) == 0)
 	        {
-	            re.type1 = NormalOrCritical();
+	            seed.type1 = NormalOrCritical();
 
 	            if (rate == 0)
 	            {
-	                re.type2 = ItemSeed.TYPE.POISON;
+	                seed.type2 = ItemSeed.TYPE.POISON;
 	            }
 	            else
 	            {
-	                re.type2 = ItemSeed.TYPE.SLEEP;
+	                seed.type2 = ItemSeed.TYPE.SLEEP;
 	            }
 	        }
 	        else
 	        {
-	            re.type2 = NormalOrCritical();
+	            seed.type2 = NormalOrCritical();
 
 	            if (rate == 0)
 	            {
-	                re.type1 = ItemSeed.TYPE.POISON;
+	                seed.type1 = ItemSeed.TYPE.POISON;
 	            }
 	            else
 	            {
-	                re.type1 = ItemSeed.TYPE.SLEEP;
+	                seed.type1 = ItemSeed.TYPE.SLEEP;
 	            }
 	        }
 		}
 
-        return re;
+        return seed;
     }
 }
