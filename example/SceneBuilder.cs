@@ -137,7 +137,7 @@ namespace WK.Example
 				Under(combo, "slder_fever").SetActive(false);
 			}
 			else if (added is SleepUI sleep)
-				Under(sleep, "goUI", "slider_timer");
+				Under(sleep, "goUI", "slider_timer").SetActive(false);
 			else if (added is LobbyMenu menu)
 			{
 				Under(menu, "btn_recovery", "lb_recoveryTime");

@@ -26,6 +26,7 @@ namespace WK.Tests
 				GameTopUI top = g.Find<GameTopUI>();
 				ComboUI combo = g.Find<ComboUI>();
 				long coins = Game.User.coin;
+				Assert.False(g.Shown("sleepUI/goUI"));
 				g.Pick(ItemSeed.TYPE.NORMAL);
 				g.Wait(1);
 				float time = top.time;
